@@ -1,0 +1,43 @@
+/*
+ * Lottery window logic. When ready, it reports a "lottery_draw" show event through
+ * UAndAManager.setBiLog2 and sets up nothing else.
+ */
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public class UI_LuckDrawLogic : UI_LuckDraw
+{
+    public override void SetInterestNotify()
+    {
+        mNotificationList = new CLIENT_NOTIFI_ID[0];
+    }
+
+    public override void OnMemberVars()
+    {
+    }
+
+    public override void Ready()
+    {
+        OnInitEvent();
+        OnInitContext();
+    }
+    public override void OnClear()
+    {
+    }
+
+    public override void HandleNotification(NotifyArgs notification)
+    {
+    }
+
+    #region 初始化
+    private void OnInitEvent()
+    {
+    }
+    private void OnInitContext()
+    {
+        UAndAManager.Instance.setBiLog2("lottery_draw", "1", "show");//接入SDK
+    }
+
+    #endregion
+}
