@@ -38,12 +38,12 @@ public class SceneMgr : MonoSingleton<SceneMgr>
             case SceneIndex.eEntry:
                 break;
             case SceneIndex.eLoad:
-                UIManager.Instance.CloseWndBy(nameof(EntryWnd));
+                UIManager.Instance.CloseWndBy("EntryWnd");
                 UIManager.Instance.OpenWndBy("LoadWnd");
                 break;
             case SceneIndex.eGame:
                 UIManager.Instance.CloseWndBy("LoadWnd");
-                UIManager.Instance.OpenWndBy(nameof(BoardWnd));
+                UIManager.Instance.OpenWndBy("BoardWnd");
                 break;
             default:
                 break;

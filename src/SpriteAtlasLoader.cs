@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 using UnityEngine.U2D;
-using Debuger = Kubility.Debuger;
 using System.IO;
 
 public class SpriteAtlasLoader : MonoSingleton<SpriteAtlasLoader>

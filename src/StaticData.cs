@@ -1,8 +1,6 @@
 /*
  * Singleton component with no behaviour of its own beyond the base Awake.
  */
-using kernel.data;
-using Message;
 using UnityEngine;
 
 

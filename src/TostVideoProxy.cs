@@ -1,5 +1,4 @@
 using UnityEngine;
-using socket_client;
 
 public class TostVideoProxy : ProxyBase<TostVideoProxy>
 {

@@ -80,7 +80,7 @@ public class UI_EntryLogic : UI_Entry
         JsonData jd = JsonMapper.ToObject(jsonStr);
         if (int.Parse(jd["code"].ToString()) == 200)
         {
-            if (jd.Contains("data"))
+            if (jd.ContainsKey("data"))
             {
                 bool forceState = bool.Parse(jd["data"]["forceState"].ToString());
                 int subVersion = int.Parse(jd["data"]["subVersion"].ToString());

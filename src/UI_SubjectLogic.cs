@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using DG.Tweening;
-using socket_client;
 
 public class UI_SubjectLogic : UI_Subject
 {

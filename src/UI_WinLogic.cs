@@ -1,6 +1,5 @@
 using DG.Tweening;
 using LitJson;
-using RObjectPool;
 using SimpleJSON;
 using System;
 using UnityEngine;

@@ -116,7 +116,7 @@ public class UI_WithdrawLogic : UI_Withdraw
             // After a bind, the head image is fetched and the login window that OnWithdraw opened
             // is closed.
             setWx();
-            UIManager.Instance.CloseWndBy(nameof(WeChatLoginWnd));
+            UIManager.Instance.CloseWndBy("WeChatLoginWnd");
         }
         else if (notification.NotifyID == CLIENT_NOTIFI_ID.RefreshMy)
         {
@@ -374,7 +374,7 @@ public class UI_WithdrawLogic : UI_Withdraw
         if (PlayerInfo.Instance.wxopenId == "")
         {
             UIHelper.ShowTips("需要绑定微信哦！");
-            UIManager.Instance.OpenWndBy(nameof(WeChatLoginWnd));
+            UIManager.Instance.OpenWndBy("WeChatLoginWnd");
             return;
         }
 
