@@ -402,6 +402,7 @@ public class HttpManager : MonoSingleton<HttpManager>
             RequestGameConfig();
 
             StartCoroutine(userPing());
+            StartCoroutine(UserProp());
 
             isInit = true;
         }

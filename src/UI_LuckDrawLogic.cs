@@ -1,6 +1,6 @@
 /*
  * Lottery window logic. When ready, it reports a "lottery_draw" show event through
- * UAndAManager.setBiLog2 and sets up nothing else.
+ * UAndAManager.setBiLog2; its go button opens PopGiftWnd with a PopGiftState drawn at random.
  */
 using UnityEngine;
 using UnityEngine.Events;
@@ -33,6 +33,11 @@ public class UI_LuckDrawLogic : UI_LuckDraw
     #region 初始化
     private void OnInitEvent()
     {
+        UIHelper.AddButtonClick(m_btnGo, () =>
+        {
+            MonoSingleton<UIManager>.Instance.OpenWndBy("PopGiftWnd");
+            Singleton<ExNotify>.Instance.SendNotification(CLIENT_NOTIFI_ID.PopGift, (PopGiftState)UnityEngine.Random.Range(0, 3));
+        });
     }
     private void OnInitContext()
     {

@@ -1,0 +1,5 @@
+public enum HttpRequestType
+{
+    GET,
+    Post
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using System.Linq;
+
+public static class HttpUtility
+{
+    /// <summary>
+    /// 表单数据拼成 "k=v&k2=v2"，没有数据时返回 ""
+    /// </summary>
+    public static string GetOriginalDataString(Dictionary<string, string> data)
+    {
+        if (data == null)
+        {
+            return "";
+        }
+        return string.Join("&", data.Select(p => p.Key + "=" + p.Value));
+    }
+}
