@@ -69,9 +69,11 @@ namespace UnityEngine
                 a is string s ? "\"" + s + "\"" : a is bool b ? (b ? "true" : "false")
                 : a is Delegate ? "runnable" : Convert.ToString(a, CultureInfo.InvariantCulture))) + ")");
 
-        /// <summary>Reports to the receiver after the phone's delay, on a later frame.</summary>
+        static Task last = Task.CompletedTask;
+
+        /// <summary>Reports to the receiver after the phone's delay, on a later frame, in the order of the calls.</summary>
         public static void Report(string method, string value) =>
-            Task.Delay(TimeSpan.FromSeconds(DelaySeconds)).ContinueWith(_ => MainThread.Post(() =>
+            last = Task.WhenAll(last, Task.Delay(TimeSpan.FromSeconds(DelaySeconds))).ContinueWith(_ => MainThread.Post(() =>
             {
                 var go = GameObject.Find(Receiver);
                 if (go == null) Debug.Log("[Android] " + method + ": no object " + Receiver);

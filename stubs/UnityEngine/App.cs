@@ -14,7 +14,6 @@ namespace UnityEngine
 {
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
     public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public static class Application
@@ -23,11 +22,8 @@ namespace UnityEngine
         public const string PersistentDataEnv = "UNITY_PERSISTENT_DATA";
         static string programDir => AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => true;
         public static string dataPath => programDir + "/Assets";
         public static string streamingAssetsPath => dataPath + "/StreamingAssets";
-        public static string temporaryCachePath => persistentDataPath + "/cache";
         public static string persistentDataPath
         {
             get
@@ -40,32 +36,18 @@ namespace UnityEngine
             }
         }
         public static int targetFrameRate { get; set; } = -1;
-        public static string version => "1.0";
-        public static string identifier => "com.unity.player";
-        public static string productName => "Player";
-        public static string unityVersion => "2019.4";
-        public static bool isPlaying => true;
-        public static bool runInBackground { get; set; }
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static SystemLanguage systemLanguage => SystemLanguage.ChineseSimplified;
-        public static event Action quitting;
 
         /// <summary>Ends the player loop at the end of this frame, after OnApplicationQuit.</summary>
-        public static void Quit() { Debug.Log("[Application] Quit"); Loop.quitRequested = true; quitting?.Invoke(); }
-        public static void Quit(int exitCode) => Quit();
+        public static void Quit() { Debug.Log("[Application] Quit"); Loop.quitRequested = true; }
         public static void OpenURL(string url) => Debug.Log("[Application] OpenURL " + url);
     }
-    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
 
     public static class Screen
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
-        public static float dpi => 440;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-        public static bool fullScreen { get; set; } = true;
-        public static Rect safeArea => new Rect(0, 0, width, height);
     }
 
     public static class SystemInfo
@@ -80,10 +62,6 @@ namespace UnityEngine
                 return File.ReadAllText(f).Trim();
             }
         }
-        public static string deviceModel => "Android Phone";
-        public static string deviceName => "android";
-        public static string operatingSystem => "Android OS 10 / API-29";
-        public static int systemMemorySize => 4096;
     }
 
     public static class Debug
@@ -94,19 +72,12 @@ namespace UnityEngine
             lock (gate) { Console.Out.WriteLine(line); Console.Out.Flush(); Player.Capture(line); }
         }
         public static void Log(object message) => Write(message?.ToString() ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Write("[Warning] " + (message ?? "Null"));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Write("[Error] " + (message ?? "Null"));
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception e) => Write("[Exception] " + e);
-        public static void LogException(Exception e, Object context) => LogException(e);
-        public static void Assert(bool condition, object message = null) { if (!condition) LogError("Assertion failed" + (message == null ? "" : ": " + message)); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static bool isDebugBuild => true;
     }
 
     /// <summary>Key/value store kept as JSON in persistentDataPath/PlayerPrefs.json, written through on every change.</summary>
@@ -138,12 +109,8 @@ namespace UnityEngine
         static void Set(string key, JsonNode v) { Data[key] = v; Save(); }
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
         public static void SetString(string key, string value) => Set(key, JsonValue.Create(value ?? ""));
         public static void SetInt(string key, int value) => Set(key, JsonValue.Create(value));
-        public static void SetFloat(string key, float value) => Set(key, JsonValue.Create(value));
-        public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
         public static void DeleteAll() { Data.Clear(); Save(); }
         public static void Save()
         {
@@ -174,7 +141,6 @@ namespace UnityEngine
             Fill(o, JsonNode.Parse(json) as JsonObject);
             return o;
         }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) => Fill(objectToOverwrite, JsonNode.Parse(json) as JsonObject);
 
         internal static IEnumerable<FieldInfo> Fields(Type t)
         {

@@ -15,7 +15,6 @@ namespace UnityEngine
         public TextAsset() : this("") { }
         public TextAsset(string text) { m_text = text ?? ""; }
         public string text => m_text;
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(m_text);
         public override string ToString() => m_text;
     }
 
@@ -26,12 +25,9 @@ namespace UnityEngine
         public virtual int height { get => h; set => h = value; }
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height) { w = width; h = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         internal Texture2D(string name) { this.name = name; }
 
         /// <summary>Takes the size from PNG or JPEG data (the pixels themselves are not kept).</summary>
@@ -58,15 +54,10 @@ namespace UnityEngine
                 }
             return false;
         }
-        public void Apply() { }
-        public byte[] EncodeToPNG() => new byte[0];
     }
 
     public class Material : Object
     {
-        public Material() { }
-        public Material(Material source) { name = source?.name; }
-        public Color color { get; set; } = Color.white;
     }
 
     public sealed class Sprite : Object
@@ -78,30 +69,20 @@ namespace UnityEngine
         internal string atlasTag;
         internal Sprite(string name) { this.name = name; }
         public Rect rect => m_rect;
-        public Rect textureRect => m_rect;
-        public Vector2 pivot => m_pivot;
-        public float pixelsPerUnit { get; private set; } = 100;
         public Texture2D texture => m_texture;
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
         {
             return new Sprite(texture?.name ?? "")
             {
-                m_texture = texture, m_rect = rect, pixelsPerUnit = pixelsPerUnit,
-                m_pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height)
+                
+                m_texture = texture, m_rect = rect, m_pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height)
             };
         }
     }
 
     public sealed class AudioClip : Object
     {
-        [SerializeField] internal float m_length;
-        internal AudioClip(string name, float length = 0) { this.name = name; m_length = length; }
-        public float length => m_length;
-        public int frequency { get; private set; } = 44100;
-        public int channels { get; private set; } = 2;
-        public int samples => (int)(m_length * frequency);
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip(name, frequency > 0 ? (float)lengthSamples / frequency : 0) { channels = channels, frequency = frequency };
+        internal AudioClip(string name) { this.name = name; }
     }
 
     /// <summary>A folder of asset files: NAME.prefab, NAME.json; art and sound named NAME are placeholders.</summary>
@@ -127,7 +108,6 @@ namespace UnityEngine
         internal static void Reset() => open.Clear();
 
         public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
-        public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public Object LoadAsset(string name, Type type)
         {
             lock (loaded)
@@ -136,13 +116,7 @@ namespace UnityEngine
                 return loaded[(name, type)] = Assets.Load(folder, name, type);
             }
         }
-        public string[] GetAllAssetNames() => Directory.GetFiles(folder).Select(Path.GetFileName).ToArray();
-        public bool Contains(string name) => Assets.FileFor(folder, name, typeof(Object)) != null;
-        public void Unload(bool unloadAllLoadedObjects) { open.Remove(this); destroyed = true; }
-        public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (AssetBundle b in open) b.destroyed = true; open.Clear(); }
     }
-
-    public class ResourceRequest : AsyncOperation { public Object asset { get; internal set; } }
 
     /// <summary>Files under dataPath/Resources, read the same way as an asset bundle folder.</summary>
     public static class Resources
@@ -161,12 +135,7 @@ namespace UnityEngine
                 return cache[(path, type)] = Assets.Load(Path.Combine(Root, dir), Path.GetFileName(path), type);
             }
         }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
-        {
-            var r = new ResourceRequest { asset = Load<T>(path) }; r.Finish(); return r;
-        }
         public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Finish(); return op; }
-        public static void UnloadAsset(Object o) { }
         internal static void Reset() { lock (cache) cache.Clear(); }
     }
 
@@ -207,18 +176,15 @@ namespace UnityEngine.U2D
 {
     public class SpriteAtlas : Object
     {
-        public int spriteCount => 0;
-        public string tag => name;
         public Sprite GetSprite(string name) => new Sprite(name);
     }
 
     public static class SpriteAtlasManager
     {
         public static event Action<string, Action<SpriteAtlas>> atlasRequested;
-        public static event Action<SpriteAtlas> atlasRegistered;
         static readonly HashSet<string> asked = new HashSet<string>(), bound = new HashSet<string>();
 
-        internal static void Reset() { asked.Clear(); bound.Clear(); atlasRequested = null; atlasRegistered = null; }
+        internal static void Reset() { asked.Clear(); bound.Clear(); atlasRequested = null; }
         internal static bool IsBound(string tag) => tag == null || bound.Contains(tag);
 
         /// <summary>Sprites being drawn from an atlas that is not loaded yet: ask for each atlas once (the engine calls this every frame).</summary>
@@ -235,7 +201,6 @@ namespace UnityEngine.U2D
                 {
                     if (atlas == null) return;
                     bound.Add(t);
-                    atlasRegistered?.Invoke(atlas);
                 }));
             }
         }

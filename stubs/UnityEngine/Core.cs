@@ -18,13 +18,6 @@ namespace UnityEngine
     }
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
 
     public class Object
     {
@@ -45,20 +38,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Clone(original, parent, worldPositionStays);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T t = (T)Cloner.Clone(original, null, false);
-            Transform tr = (t as GameObject)?.transform ?? (t as Component)?.transform;
-            if (tr != null) { tr.position = position; tr.rotation = rotation; }
-            return t;
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T t = (T)Cloner.Clone(original, parent, true);
-            Transform tr = (t as GameObject)?.transform ?? (t as Component)?.transform;
-            if (tr != null) { tr.position = position; tr.rotation = rotation; }
-            return t;
-        }
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, false);
         public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false);
 
@@ -68,22 +47,12 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             if (t > 0) Loop.After(t, () => Destroy(obj)); else Loop.QueueDestroy(obj);
         }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Loop.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go == null) return;
             go.transform.root.gameObject.keep = true;
         }
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type t)
-        {
-            foreach (GameObject go in Loop.AllObjects())
-                if (go.activeInHierarchy) { Component c = go.GetComponent(t); if (c != null) return c; }
-            return null;
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object =>
-            Loop.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -96,15 +65,10 @@ namespace UnityEngine
         /// <summary>True for objects inside a scene; false for assets (loaded prefabs), which get no messages.</summary>
         [NonSerialized] internal bool inScene;
         public string tag = "Untagged";
-        public int layer;
         public HideFlags hideFlags;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool scene, bool rect = false)
         {
             this.name = name;
@@ -122,8 +86,6 @@ namespace UnityEngine
             get { for (Transform t = transform; t != null; t = t.parent) if (!t.gameObject.selfActive) return false; return true; }
         }
         internal bool Live => inScene && !destroyed && activeInHierarchy;
-        public bool CompareTag(string t) => tag == t;
-        public SceneManagement.Scene scene => SceneManagement.SceneManager.GetActiveScene();
 
         public void SetActive(bool value)
         {
@@ -152,25 +114,17 @@ namespace UnityEngine
 
         public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type t) => comps.FirstOrDefault(c => t.IsInstanceOfType(c));
-        public Component GetComponent(string type) => comps.FirstOrDefault(c => c.GetType().Name == type);
         public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => transform.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
 
         /// <summary>Calls methodName on every MonoBehaviour of this object (private too), with value as argument if the method takes one.</summary>
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool found = false;
+            if (!activeInHierarchy) return;
             foreach (MonoBehaviour mb in comps.OfType<MonoBehaviour>().ToArray())
                 found |= Lifecycle.Call(mb, methodName, value, true);
             if (!found && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>(false)) Lifecycle.Call(mb, methodName, value, true);
         }
 
         /// <summary>The active scene object with that name (a path "a/b" walks down from a root).</summary>
@@ -190,8 +144,6 @@ namespace UnityEngine
             }
             return Loop.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) => Loop.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
     }
 
     public class Component : Object
@@ -200,32 +152,10 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public override string name { get => go?.name; set { if (go != null) go.name = value; } }
-        public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type t) => go.GetComponent(t);
-        public Component GetComponent(string type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            Walk(transform, includeInactive, list);
-            return list.ToArray();
-        }
-        static void Walk<T>(Transform t, bool inactive, List<T> list)
-        {
-            if (!inactive && !t.gameObject.activeInHierarchy) return;
-            list.AddRange(t.gameObject.comps.OfType<T>());
-            foreach (Transform c in t.children.ToArray()) Walk(c, inactive, list);
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent) { T c = t.GetComponent<T>(); if (c != null) return c; }
-            return default;
-        }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName, object value = null) => go.BroadcastMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -248,21 +178,9 @@ namespace UnityEngine
     {
         [NonSerialized] internal bool awoken, started;
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            MethodInfo m = Lifecycle.Find(GetType(), methodName);
-            return m == null ? null : StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null));
-        }
         public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, routine, null);
         public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, null, routine);
-        public void StopCoroutine(string methodName) => Coroutines.StopNamed(this, methodName);
-        public void StopAllCoroutines() => Coroutines.StopAll(this);
-        public void Invoke(string methodName, float time) => Loop.Invoke(this, methodName, time, -1);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Loop.Invoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Loop.CancelInvoke(this, null);
-        public void CancelInvoke(string methodName) => Loop.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Loop.IsInvoking(this, methodName);
-        public static void print(object message) => Debug.Log(message);
+        public void Invoke(string methodName, float time) => Loop.Invoke(this, methodName, time);
     }
 
     public enum Space { World, Self }
@@ -279,7 +197,6 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-        public int GetSiblingIndex() => m_parent == null ? Loop.Roots().IndexOf(go) : m_parent.children.IndexOf(this);
         public void SetSiblingIndex(int i)
         {
             if (m_parent == null) return;
@@ -287,8 +204,6 @@ namespace UnityEngine
             m_parent.children.Insert(Math.Max(0, Math.Min(i, m_parent.children.Count)), this);
         }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
 
         /// <summary>Walks child names along "a/b/c"; null where a node is missing.</summary>
         public Transform Find(string path)
@@ -302,7 +217,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) => Find(path);
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -329,14 +243,12 @@ namespace UnityEngine
         public Vector3 localPosition { get => m_localPosition; set => m_localPosition = value; }
         public Vector3 localScale { get => m_localScale; set => m_localScale = value; }
         public Quaternion localRotation { get => m_localRotation; set => m_localRotation = value; }
-        public Vector3 localEulerAngles { get => m_localRotation.eulerAngles; set => m_localRotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale);
         public Quaternion rotation
         {
             get => m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation;
             set => m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 position
         {
             get => m_parent == null ? m_localPosition : m_parent.TransformPoint(m_localPosition);
@@ -353,16 +265,6 @@ namespace UnityEngine
             if (space == Space.Self) m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
             else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
         }
-        public void Rotate(Vector3 euler, Space space = Space.Self)
-        {
-            if (space == Space.Self) m_localRotation = m_localRotation * Quaternion.Euler(euler);
-            else rotation = Quaternion.Euler(euler) * rotation;
-        }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void Translate(Vector3 d) => position += rotation * d;
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward => rotation * Vector3.forward;
 
         /// <summary>Hierarchy path "Root/a/b".</summary>
         internal string Path => m_parent == null ? go.name : m_parent.Path + "/" + go.name;
@@ -372,22 +274,13 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         [SerializeField] internal Vector2 m_sizeDelta = new Vector2(100, 100), m_pivot = new Vector2(0.5f, 0.5f);
-        [SerializeField] internal Vector2 m_anchorMin = new Vector2(0.5f, 0.5f), m_anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta { get => m_sizeDelta; set => m_sizeDelta = value; }
         public Vector2 pivot { get => m_pivot; set => m_pivot = value; }
-        public Vector2 anchorMin { get => m_anchorMin; set => m_anchorMin = value; }
-        public Vector2 anchorMax { get => m_anchorMax; set => m_anchorMax = value; }
         public Vector2 anchoredPosition
         {
             get => new Vector2(m_localPosition.x, m_localPosition.y);
             set => m_localPosition = new Vector3(value.x, value.y, m_localPosition.z);
         }
-        public Vector3 anchoredPosition3D { get => m_localPosition; set => m_localPosition = value; }
         public Rect rect => new Rect(-m_pivot.x * m_sizeDelta.x, -m_pivot.y * m_sizeDelta.y, m_sizeDelta.x, m_sizeDelta.y);
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal) m_sizeDelta.x = size; else m_sizeDelta.y = size;
-        }
-        public enum Axis { Horizontal, Vertical }
     }
 }

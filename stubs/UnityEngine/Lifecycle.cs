@@ -19,30 +19,7 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < until;
-    }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> f; public WaitUntil(Func<bool> f) { this.f = f; }
-        public override bool keepWaiting => !f();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> f; public WaitWhile(Func<bool> f) { this.f = f; }
-        public override bool keepWaiting => f();
-    }
 
     /// <summary>Something that finishes later (a web request, a scene load); a coroutine yielding it waits until isDone.</summary>
     public class AsyncOperation : YieldInstruction
@@ -52,9 +29,7 @@ namespace UnityEngine
         public virtual bool isDone => done;
         public virtual float progress => prog;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
-        internal void Finish() { prog = 1; done = true; completed?.Invoke(this); }
+        internal void Finish() { prog = 1; done = true; }
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -85,14 +60,8 @@ namespace UnityEngine
         internal static Stopwatch clock = Stopwatch.StartNew();
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
-        public static float timeSinceLevelLoad => time - Loop.levelLoadTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
     }
 
     internal static class Lifecycle
@@ -245,7 +214,7 @@ namespace UnityEngine
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator ie && !(y is CustomYieldInstruction)) { co.stack.Push(ie); continue; }
+                if (y is IEnumerator ie) { co.stack.Push(ie); continue; }
                 co.wait = y;
                 co.frame = Time.frameCount;
                 if (y is WaitForSeconds w) co.until = Time.time + w.seconds;
@@ -263,7 +232,6 @@ namespace UnityEngine
                 case WaitForSeconds _: return Time.time >= co.until && co.frame < Time.frameCount;
                 case AsyncOperation op: return op.isDone;
                 case Coroutine other: return other.done;
-                case CustomYieldInstruction c: return !c.keepWaiting;
                 default: return co.frame < Time.frameCount;
             }
         }
@@ -284,11 +252,6 @@ namespace UnityEngine
             foreach (Coroutine c in all)
                 if (c.owner == mb && (co != null && c == co || routine != null && c.root == routine)) c.done = true;
         }
-        internal static void StopNamed(MonoBehaviour mb, string name)
-        {
-            foreach (Coroutine c in all)
-                if (c.owner == mb && c.root.GetType().Name.StartsWith("<" + name + ">")) c.done = true;
-        }
         internal static void StopAll(MonoBehaviour mb)
         {
             foreach (Coroutine c in all) if ((object)c.owner == mb) c.done = true;
@@ -300,9 +263,7 @@ namespace UnityEngine
     {
         static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<Object> destroyQueue = new List<Object>();
-        class Timer { public MonoBehaviour mb; public string method; public Action action; public float due, repeat; }
-        static readonly List<Timer> timers = new List<Timer>();
-        internal static float levelLoadTime;
+        static readonly List<(float due, Action a)> timers = new List<(float, Action)>();
         internal static bool quitRequested, quit;
         static double lastFrame;
 
@@ -311,7 +272,7 @@ namespace UnityEngine
             foreach (GameObject r in roots.ToArray()) DestroyNow(r);
             roots.Clear(); destroyQueue.Clear(); timers.Clear(); Coroutines.all.Clear();
             quitRequested = quit = false;
-            Time.clock.Restart(); Time.time = Time.unscaledTime = 0; Time.frameCount = 0; lastFrame = 0;
+            Time.clock.Restart(); Time.time = 0; Time.frameCount = 0; lastFrame = 0;
         }
 
         internal static List<GameObject> Roots() => roots;
@@ -367,26 +328,20 @@ namespace UnityEngine
             go.destroyed = true;
         }
 
-        internal static void Invoke(MonoBehaviour mb, string method, float time, float repeat)
+        /// <summary>Calls the method after time seconds (it still runs if the behaviour was disabled, not if destroyed).</summary>
+        internal static void Invoke(MonoBehaviour mb, string method, float time)
         {
             if (Lifecycle.Find(mb.GetType(), method) == null) { Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + method + " couldn't be called."); return; }
-            timers.Add(new Timer { mb = mb, method = method, due = Time.time + time, repeat = repeat });
+            After(time, () => { if (mb != null) Lifecycle.Call(mb, method); });
         }
-        internal static void After(float time, Action a) => timers.Add(new Timer { action = a, due = Time.time + time, repeat = -1 });
-        internal static void CancelInvoke(MonoBehaviour mb, string method) =>
-            timers.RemoveAll(t => (object)t.mb == mb && (method == null || t.method == method));
-        internal static bool IsInvoking(MonoBehaviour mb, string method) =>
-            timers.Any(t => (object)t.mb == mb && (method == null || t.method == method));
+        internal static void After(float time, Action a) => timers.Add((Time.time + time, a));
 
         static void RunTimers()
         {
-            foreach (Timer t in timers.Where(x => x.due <= Time.time).OrderBy(x => x.due).ToArray())
+            foreach (var t in timers.Where(x => x.due <= Time.time).OrderBy(x => x.due).ToArray())
             {
-                if (!timers.Contains(t)) continue;
-                if (t.repeat > 0) t.due += t.repeat; else timers.Remove(t);
-                if (t.action != null) Lifecycle.Guard(t.action);
-                else if (t.mb == null) timers.Remove(t);
-                else if (t.mb.isActiveAndEnabled || t.repeat <= 0) Lifecycle.Call(t.mb, t.method);
+                timers.Remove(t);
+                Lifecycle.Guard(t.a);
             }
         }
 
@@ -394,10 +349,9 @@ namespace UnityEngine
         internal static void Frame()
         {
             double now = Time.clock.Elapsed.TotalSeconds;
-            float dt = Time.frameCount == 0 ? 0f : (float)Math.Min(now - lastFrame, Time.maximumDeltaTime);
+            float dt = Time.frameCount == 0 ? 0f : (float)Math.Min(now - lastFrame, 1.0 / 3);
             lastFrame = now;
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt; Time.unscaledTime += dt;
             Time.deltaTime = dt * Time.timeScale; Time.time += Time.deltaTime;
 
             MainThread.Drain();
@@ -408,7 +362,6 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in live) if (mb.isActiveAndEnabled && mb.started) Lifecycle.Call(mb, "Update");
             RunTimers();
             Coroutines.Run(false);
-            foreach (MonoBehaviour mb in Lifecycle.LiveBehaviours()) if (mb.started) Lifecycle.Call(mb, "LateUpdate");
             U2D.SpriteAtlasManager.RaiseRequests();
             Coroutines.Run(true);
             while (destroyQueue.Count > 0)

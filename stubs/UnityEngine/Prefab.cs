@@ -238,7 +238,7 @@ namespace UnityEngine
         static GameObject Node(GameObject src, Dictionary<object, object> map)
         {
             var go = new GameObject(src.name, false, src.transform is RectTransform)
-            { selfActive = src.selfActive, tag = src.tag, layer = src.layer, hideFlags = src.hideFlags };
+            { selfActive = src.selfActive, tag = src.tag, hideFlags = src.hideFlags };
             map[src] = go; map[src.transform] = go.transform;
             foreach (Component c in src.comps.Skip(1))
             {

@@ -14,9 +14,6 @@ namespace UnityEngine.SceneManagement
         internal int index;
         public string name => SceneManager.NameOf(index);
         public int buildIndex => index;
-        public bool isLoaded => true;
-        public bool IsValid() => index >= 0;
-        public GameObject[] GetRootGameObjects() => Loop.Roots().ToArray();
     }
 
     public static class SceneManager
@@ -27,26 +24,21 @@ namespace UnityEngine.SceneManagement
         static readonly List<Pending> pending = new List<Pending>();
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
-        public static int sceneCountInBuildSettings => names.Length;
 
         internal static string NameOf(int i) => i >= 0 && i < names.Length ? names[i] : "Scene" + i;
         internal static void Reset(string[] sceneNames)
         {
             names = sceneNames ?? new string[0]; active = new Scene { index = 0 }; pending.Clear();
-            sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null;
+            sceneLoaded = null;
         }
 
         public static Scene GetActiveScene() => active;
-        public static Scene GetSceneByBuildIndex(int i) => new Scene { index = i };
 
         /// <summary>Takes effect at the start of the next frame.</summary>
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
         {
             pending.Add(new Pending { index = sceneBuildIndex, mode = mode });
         }
-        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => LoadScene(IndexOf(sceneName), mode);
 
         /// <summary>Progress climbs to 0.9 over a few frames; the scene then loads once allowSceneActivation is true.</summary>
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
@@ -55,8 +47,6 @@ namespace UnityEngine.SceneManagement
             pending.Add(new Pending { index = sceneBuildIndex, mode = mode, op = op });
             return op;
         }
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(IndexOf(sceneName), mode);
-        static int IndexOf(string n) { int i = Array.IndexOf(names, n); if (i < 0) Debug.LogError("Scene '" + n + "' couldn't be loaded because it has not been added to the build settings"); return i; }
 
         internal static void ApplyPending()
         {
@@ -68,15 +58,10 @@ namespace UnityEngine.SceneManagement
                 if (!p.op.allowSceneActivation) return;
             }
             pending.RemoveAt(0);
-            if (p.index < 0) return;
-            Scene old = active;
             if (p.mode == LoadSceneMode.Single)
             {
                 foreach (GameObject r in Loop.Roots().ToArray()) if (!r.keep) Loop.DestroyNow(r);
-                sceneUnloaded?.Invoke(old);
                 active = new Scene { index = p.index };
-                Loop.levelLoadTime = Time.time;
-                activeSceneChanged?.Invoke(old, active);
             }
             Debug.Log("[Scene] loaded " + p.index + " " + NameOf(p.index));
             Lifecycle.Broadcast("OnLevelWasLoaded", p.index);
@@ -91,13 +76,11 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
     public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     public abstract class UnityEventBase
     {
         internal readonly List<Delegate> calls = new List<Delegate>();
-        public int GetPersistentEventCount() => 0;
         protected Delegate[] Snapshot() => calls.ToArray();
     }
 
@@ -116,13 +99,5 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
         public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 a0) { foreach (UnityAction<T0> a in Snapshot()) a(a0); }
-    }
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
-        public void Invoke(T0 a0, T1 a1) { foreach (UnityAction<T0, T1> a in Snapshot()) a(a0, a1); }
     }
 }

@@ -1,0 +1,79 @@
+// Runs the start (example/) as a child process against a fresh game server stand-in, feeding it
+// typed commands and returning everything it printed.
+using System.Diagnostics;
+using System.Net.Sockets;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public static class GameRun
+{
+    static readonly string Root = FindRoot();
+    static readonly string Config = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar)).Parent.Name;
+
+    static string FindRoot()
+    {
+        var dir = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(dir.FullName, "Game.slnx"))) dir = dir.Parent;
+        return dir.FullName;
+    }
+
+    static string Dll(string project, string name) =>
+        Path.Combine(Root, project, "bin", Config, "net10.0", name + ".dll");
+
+    public static string NewDataFolder()
+    {
+        var dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    /// <summary>Plays one launch per script, in the same data folder, against one server.</summary>
+    public static string[] Play(string[] serverArgs, string dataFolder, params string[] scripts)
+    {
+        dataFolder ??= NewDataFolder();
+        using var server = Start(Dll("stubs/GameServer", "GameServer"), string.Join(" ", serverArgs), null);
+        WaitForPort(17800);
+        try
+        {
+            return scripts.Select(script => Launch(dataFolder, script)).ToArray();
+        }
+        finally
+        {
+            server.Kill(true);
+        }
+    }
+
+    public static string Play(string script) => Play(new string[0], null, script)[0];
+
+    static string Launch(string dataFolder, string script)
+    {
+        using var game = Start(Dll("example", "Example"), "", dataFolder);
+        var output = game.StandardOutput.ReadToEndAsync();
+        game.StandardInput.Write(script.Replace("\n    ", "\n").Trim() + "\nquit\n");
+        game.StandardInput.Close();
+        if (!game.WaitForExit(120000)) game.Kill(true);
+        return output.Result;
+    }
+
+    static Process Start(string dll, string args, string dataFolder)
+    {
+        var info = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + args)
+        {
+            RedirectStandardInput = dataFolder != null,
+            RedirectStandardOutput = dataFolder != null,
+            UseShellExecute = false,
+        };
+        if (dataFolder != null) info.Environment["UNITY_PERSISTENT_DATA"] = dataFolder;
+        info.Environment["PHONE_DELAY"] = "0.2";
+        return Process.Start(info);
+    }
+
+    static void WaitForPort(int port)
+    {
+        for (var i = 0; i < 100; i++)
+        {
+            try { using var client = new TcpClient("127.0.0.1", port); return; }
+            catch (SocketException) { Thread.Sleep(100); }
+        }
+    }
+}
