@@ -31,16 +31,28 @@ public static class GameRun
     public static string[] Play(string[] serverArgs, string dataFolder, params string[] scripts)
     {
         dataFolder ??= NewDataFolder();
-        using var server = Start(Dll("stubs/GameServer", "GameServer"), string.Join(" ", serverArgs), null);
-        WaitForPort(17800);
-        try
-        {
+        using (Server(serverArgs))
             return scripts.Select(script => Launch(dataFolder, script)).ToArray();
-        }
-        finally
+    }
+
+    /// <summary>Starts a fresh game server stand-in on the game's port; disposing stops it. One at a
+    /// time across processes, since the port is the game's.</summary>
+    public static IDisposable Server(params string[] serverArgs)
+    {
+        FileStream portLock = null;
+        while (portLock == null)
         {
-            server.Kill(true);
+            try { portLock = new FileStream(Path.Combine(Path.GetTempPath(), "gameserver-17800.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None); }
+            catch (IOException) { Thread.Sleep(200); }
         }
+        var server = Start(Dll("stubs/GameServer", "GameServer"), string.Join(" ", serverArgs), null);
+        WaitForPort(17800);
+        return new Stopper(() => { server.Kill(true); server.WaitForExit(); server.Dispose(); portLock.Dispose(); });
+    }
+
+    sealed class Stopper(Action stop) : IDisposable
+    {
+        public void Dispose() => stop();
     }
 
     public static string Play(string script) => Play(new string[0], null, script)[0];

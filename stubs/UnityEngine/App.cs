@@ -106,6 +106,7 @@ namespace UnityEngine
             if (Data.TryGetValue(key, out JsonNode n) && n is JsonValue v && v.TryGetValue(out T r)) return r;
             return def;
         }
+        internal static void Reset() => data = null;
         static void Set(string key, JsonNode v) { Data[key] = v; Save(); }
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);

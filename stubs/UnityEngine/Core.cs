@@ -183,9 +183,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => Loop.Invoke(this, methodName, time);
     }
 
-    public enum Space { World, Self }
-
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform m_parent;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
@@ -196,14 +194,12 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-        public void SetSiblingIndex(int i)
+        public void SetAsLastSibling()
         {
             if (m_parent == null) return;
             m_parent.children.Remove(this);
-            m_parent.children.Insert(Math.Max(0, Math.Min(i, m_parent.children.Count)), this);
+            m_parent.children.Add(this);
         }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         /// <summary>Walks child names along "a/b/c"; null where a node is missing.</summary>
         public Transform Find(string path)
@@ -260,11 +256,7 @@ namespace UnityEngine
             Vector3 l = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
             return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
         }
-        public void Rotate(Vector3 axis, float angle, Space space = Space.Self)
-        {
-            if (space == Space.Self) m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
+        public void Rotate(Vector3 axis, float angle) => m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
 
         /// <summary>Hierarchy path "Root/a/b".</summary>
         internal string Path => m_parent == null ? go.name : m_parent.Path + "/" + go.name;

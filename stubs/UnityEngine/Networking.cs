@@ -43,7 +43,8 @@ namespace UnityEngine.Networking
             cts = new CancellationTokenSource();
             if (timeout > 0) cts.CancelAfter(TimeSpan.FromSeconds(timeout));
             var op = new UnityWebRequestAsyncOperation(this);
-            Task.Run(() => Run(op, cts.Token));
+            var ct = cts.Token;
+            Task.Run(() => Run(op, ct));
             return op;
         }
 

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -53,7 +54,7 @@ namespace UnityEngine
         {
             Loop.Reset();
             SceneManager.Reset(sceneNames);
-            AssetBundle.Reset(); Resources.Reset(); Prefab.Reset(); U2D.SpriteAtlasManager.Reset();
+            AssetBundle.Reset(); Resources.Reset(); Prefab.Reset(); PlayerPrefs.Reset(); U2D.SpriteAtlasManager.Reset();
             EventSystem.current = null;
             Application.targetFrameRate = -1;
             paused = false;
@@ -111,10 +112,13 @@ namespace UnityEngine
                     default: Out("unknown command: " + cmd + " (click, type, wait, waitfor, pause, resume, show, quit)"); break;
                 }
             }
-            catch (Exception e) { Out(cmd + ": " + e.Message); }
+            catch (CommandError e) { Out(cmd + ": " + e.Message); }
+            catch (Exception e) { Debug.LogException(e); }
         }
 
-        static float Seconds(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+        class CommandError : Exception { public CommandError(string m) : base(m) { } }
+
+        static float Seconds(string s) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : throw new CommandError("expected seconds, got '" + s + "'");
 
         static void Wait(float seconds)
         {
@@ -160,32 +164,26 @@ namespace UnityEngine
             var all = Match(path);
             var active = all.Where(g => g.activeInHierarchy && ok(g)).ToList();
             if (active.Count == 1) return active[0];
-            if (active.Count > 1) throw new Exception(path + " is ambiguous: " + string.Join(", ", active.Select(g => g.transform.Path)));
-            if (all.Any(g => g.activeInHierarchy)) throw new Exception("no " + what + " at " + path);
-            throw new Exception("no active object at " + path + (all.Count > 0 ? " (" + all.Count + " inactive)" : ""));
+            if (active.Count > 1) throw new CommandError(path + " is ambiguous: " + string.Join(", ", active.Select(g => g.transform.Path)));
+            if (all.Any(g => g.activeInHierarchy)) throw new CommandError("no " + what + " at " + path);
+            throw new CommandError("no active object at " + path + (all.Count > 0 ? " (" + all.Count + " inactive)" : ""));
         }
 
-        /// <summary>Taps the object: its nearest click handler (the object's own or a parent's, as a tap bubbles up) gets the click.</summary>
+        /// <summary>Taps the object: the nearest object with a click handler (a Button, a Toggle), itself or a parent, gets the click.</summary>
         static void Click(string path)
         {
-            IPointerClickHandler Handler(GameObject g)
+            GameObject Target(GameObject g)
             {
                 for (Transform t = g.transform; t != null; t = t.parent)
-                {
-                    var h = t.GetComponents<IPointerClickHandler>().Where(x => ((Behaviour)x).isActiveAndEnabled).ToArray();
-                    if (h.Length > 0) return h[0];
-                }
+                    if (t.GetComponents<IPointerClickHandler>().Any(h => ((Behaviour)h).isActiveAndEnabled)) return t.gameObject;
                 return null;
             }
-            GameObject go = One(path, g => Handler(g) != null, "Button or Toggle");
-            foreach (IPointerClickHandler h in Handler(go).gameObject().GetComponents<IPointerClickHandler>())
-            {
-                if (h is Selectable s && !s.IsInteractable()) { Out("click " + path + ": not interactable"); continue; }
-                h.OnPointerClick(new PointerEventData { position = Vector2.zero });
-            }
-            Out("clicked " + Handler(go)?.gameObject().transform.Path);
+            GameObject go = Target(One(path, g => Target(g) != null, "Button or Toggle"));
+            var handlers = go.GetComponents<IPointerClickHandler>().Where(h => ((Behaviour)h).isActiveAndEnabled).ToArray();
+            if (handlers.All(h => h is Selectable s && !s.IsInteractable())) { Out("click " + path + ": not interactable"); return; }
+            foreach (IPointerClickHandler h in handlers) h.OnPointerClick(new PointerEventData());
+            Out("clicked " + go.transform.Path);
         }
-        static GameObject gameObject(this IPointerClickHandler h) => ((Component)h).gameObject;
 
         static void Type(string arg)
         {
@@ -219,7 +217,7 @@ namespace UnityEngine
                 if (c is Behaviour b && !b.enabled) continue;
                 switch (c)
                 {
-                    case Text x: sb.Append(" \"").Append(x.text.Replace("\n", "\\n")).Append('"'); break;
+                    case Text x: sb.Append(" \"").Append(Regex.Replace(x.text, "</?(b|i|color|size)(=[^>]*)?>", "").Replace("\n", "\\n")).Append('"'); break;
                     case Image x:
                         sb.Append(" [Image ").Append(x.sprite != null ? x.sprite.name : "none");
                         if (x.type == Image.Type.Filled || x.fillAmount < 1) sb.Append(" fill=").Append(x.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));

@@ -68,7 +68,7 @@ namespace UnityEngine.EventSystems
     }
 
     public interface IEventSystemHandler { }
-    public class PointerEventData { public Vector2 position; }
+    public class PointerEventData { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
     public class EventSystem : UIBehaviour
