@@ -32,6 +32,7 @@ public class HttpManager : MonoSingleton<HttpManager>
         if (Time.time - lastRequestAddPropTime > REQUEST_ADD_PROP_INTERVAL)
         {
             RequestAddPropList();
+            RequestCostPropList();
         }
     }
 

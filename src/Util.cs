@@ -428,7 +428,7 @@ public class Util
         }
         else if (number >= 1000000000 && number < 1000000000000)
         {
-            readableNumber = string.Format("{0}B", ((int)number / 10000000 * 1f / 100f).ToString(".##"));
+            readableNumber = string.Format("{0}B", ((long)number / 10000000 * 1f / 100f).ToString(".##"));
         }
         return readableNumber;
     }
