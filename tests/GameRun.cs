@@ -39,15 +39,26 @@ public static class GameRun
     /// time across processes, since the port is the game's.</summary>
     public static IDisposable Server(params string[] serverArgs)
     {
-        FileStream portLock = null;
-        while (portLock == null)
-        {
-            try { portLock = new FileStream(Path.Combine(Path.GetTempPath(), "gameserver-17800.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None); }
-            catch (IOException) { Thread.Sleep(200); }
-        }
+        var portLock = PortLock();
         var server = Start(Dll("stubs/GameServer", "GameServer"), string.Join(" ", serverArgs), null);
         WaitForPort(17800);
         return new Stopper(() => { server.Kill(true); server.WaitForExit(); server.Dispose(); portLock.Dispose(); });
+    }
+
+    static FileStream PortLock()
+    {
+        while (true)
+        {
+            try { return new FileStream(Path.Combine(Path.GetTempPath(), "gameserver-17800.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None); }
+            catch (IOException) { Thread.Sleep(200); }
+        }
+    }
+
+    /// <summary>Plays one launch with a fresh data folder while no server listens on the game's port.</summary>
+    public static string PlayWithoutServer(string script)
+    {
+        using (PortLock())
+            return Launch(NewDataFolder(), script);
     }
 
     sealed class Stopper(Action stop) : IDisposable

@@ -29,7 +29,8 @@ namespace UnityEngine
 
         /// <summary>
         /// The player: builds scene 0 through the callback (sceneNames are the build's scenes by index),
-        /// then runs frames and the commands typed on standard input, one a line, until the app quits.
+        /// then runs frames and the commands typed on standard input, one a line (a frame after each, as a
+        /// finger can't act twice in one frame), until the app quits.
         /// The end of standard input acts as "quit".
         /// </summary>
         public static void Run(Action buildEntryScene, params string[] sceneNames)
@@ -45,7 +46,7 @@ namespace UnityEngine
             while (!Loop.quit)
             {
                 if (lines.TryTake(out string line)) Exec(line);
-                else Step();
+                Step();
             }
         }
 
