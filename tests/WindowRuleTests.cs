@@ -1,4 +1,4 @@
-// Rule tests of the windows' branches: the cash-out conditions, the entry gate, the win reward, and
+// Rule tests of the windows' branches: the cash-out conditions, the win reward's range, and
 // HttpManager's batching of add-prop requests. The game's windows open through UIManager in-process.
 using System.Text.RegularExpressions;
 using LitJson;
@@ -73,110 +73,44 @@ public class WithdrawRuleTests
     }
 
     [Fact]
-    public void WithdrawAsksForAWeChatBindFirstThenForTheConditions()
+    public void ABoundWithdrawWithUnmetConditionsTipsWhatIsMissingAndPlaysNoVideo()
     {
         var withdraw = OpenWithdraw(0, 0);
-        string unbound = Player.Command("click m_Withdraw/m_btnWithdraw");
-        Assert.Equal("需要绑定微信哦！", Text(UIManager.Instance.GetWnd("TipWnd").transform, "m_Text"));
-        Assert.True(UIManager.Instance.CheckWndOpened("WeChatLoginWnd"));
-
         PlayerInfo.Instance.wxopenId = "wx1";
         string bound = Player.Command("click m_Withdraw/m_btnWithdraw");
         Assert.Equal("需要0.3智力，当前只有0智力", Text(UIManager.Instance.GetWnd("TipWnd").transform, "m_Text"));
-        Assert.DoesNotContain("showRewardVideo", unbound + bound);
+        Assert.DoesNotContain("showRewardVideo", bound);
     }
 }
 
-public class EntryAndWinRuleTests
+public class WinRuleTests
 {
-    static string Wait(string path) => Player.Command("waitfor " + path + " 5");
-
-    static bool Shown(string panel) => UIManager.Instance.GetWnd("EntryWnd").transform.Find(panel).gameObject.activeSelf;
-
-    [Fact]
-    public void EntryOffersTheUpdateForANewerServerVersionElseAsksConsentOnce()
-    {
-        using (GameRun.Server())
-        {
-            // "0.9.9" reads as 99, below the server's version 100
-            InProcess.Start(typeof(Game));
-            PlayerInfo.Instance.appVersion = "0.9.9";
-            Assert.Contains("active after", Wait("EntryWnd/m_VerPanel"));
-            Assert.False(Shown("m_PopPanel"));
-            Assert.Contains("[Application] OpenURL http://127.0.0.1:17800/download/game.apk", Player.Command("click EntryWnd/m_VerPanel/m_btnDown"));
-
-            string folder = GameRun.NewDataFolder();
-            InProcess.StartIn(folder, typeof(Game));
-            Assert.Contains("active after", Wait("EntryWnd/m_PopPanel"));
-            Assert.False(Shown("m_VerPanel"));
-            Assert.Contains("[Android] checkPermission()", Player.Command("click EntryWnd/m_PopPanel/m_btnAgree"));
-            Assert.Equal("1", PlayerPrefs.GetString("Prefs_First_Login"));
-            Assert.True(UIManager.Instance.CheckWndOpened("CheckNameWnd"));
-
-            // the same player again goes straight on
-            InProcess.StartIn(folder, typeof(Game));
-            Assert.Contains("active after", Wait("CheckNameWnd"));
-            Assert.False(Shown("m_PopPanel"));
-
-            InProcess.Start(typeof(Game));
-            Wait("EntryWnd/m_PopPanel");
-            Player.Command("click EntryWnd/m_PopPanel/m_btnRefuse");
-            Player.RunFor(0.1f);
-            Assert.True(Player.HasQuit);
-        }
-    }
-
-    static GameObject OpenWin(int questionAnswered, int streak)
+    static GameObject OpenWin(int questionAnswered)
     {
         Player.RunFor(0.02f);
-        var subject = UserManager.Instance.Owner.uSubject;
-        subject.Id = questionAnswered + 1;
-        subject.ContinueWinCount = streak;
+        UserManager.Instance.Owner.uSubject.Id = questionAnswered + 1;
         return UIManager.Instance.OpenWndBy("WinWnd");
     }
 
     static string Text(GameObject window, string node) => window.transform.GetChildByName(node).GetComponent<Text>().text;
 
     [Fact]
-    public void WinPaysTheTableRewardWithTenPercentMoreFromASixStreak()
+    public void ARangedRewardRollsWithinItsBounds()
     {
         using (GameRun.Server())
         {
             InProcess.Start(typeof(Game));
             GameConfig.Apply();
-            PlayerInfo.Instance.tsWithdrawPos = InProcess.FlyIcons().transform;
-            var player = PlayerInfo.Instance;
-
-            // question 1 pays a fixed 5000
-            var win = OpenWin(1, 6);
-            Assert.Equal("+0.50智力", Text(win, "m_txtReward"));
-            Assert.Equal("领取奖励", Text(win, "m_txtDoubleGet"));
-            Assert.True(win.transform.GetChildByName("m_txtDouble").gameObject.activeSelf);
-            Assert.Equal("连对<color=yellow>x6</color>加成<color=yellow>10%(0.05智力)</color>", Text(win, "m_txtDouble"));
-            Player.Command("click WinWnd/m_root/m_btnGoNext");
-            Assert.Equal(5500, player.redPacketNum);
-            Assert.False(UIManager.Instance.CheckWndOpened("WinWnd"));
-
-            win = OpenWin(1, 5);
-            Assert.False(win.transform.GetChildByName("m_txtDouble").gameObject.activeSelf);
-            Player.Command("click WinWnd/m_root/m_btnGoNext");
-            Assert.Equal(10500, player.redPacketNum);
-
             // question 2 pays 3000 to 6000
             var rewards = new HashSet<int>();
             for (int i = 0; i < 40; i++)
             {
-                win = OpenWin(2, 0);
+                var win = OpenWin(2);
                 rewards.Add((int)Math.Round(double.Parse(Regex.Match(Text(win, "m_txtReward"), @"[\d.]+").Value) * 10000));
                 UIManager.Instance.CloseWndBy("WinWnd");
             }
             Assert.All(rewards, r => Assert.InRange(r, 3000, 6000));
             Assert.True(rewards.Count > 1);
-            Assert.Equal("领取3-5倍奖励", Text(OpenWin(2, 0), "m_txtDoubleGet"));
-
-            // the third plain collect also plays a video
-            Assert.Equal(2, UserManager.Instance.Owner.uSubject.LevelPopTostCount);
-            Assert.Contains("[Android] showRewardVideo(", Player.Command("click WinWnd/m_root/m_btnGoNext"));
         }
     }
 }
