@@ -81,6 +81,26 @@ public class WithdrawRuleTests
         Assert.Equal("需要0.3智力，当前只有0智力", Text(UIManager.Instance.GetWnd("TipWnd").transform, "m_Text"));
         Assert.DoesNotContain("showRewardVideo", bound);
     }
+
+    [Fact]
+    public void AnExpiredDrawChanceMovesTheBadgeOnUntilNoChanceIsLeft()
+    {
+        var withdraw = OpenWithdraw(0, 0);
+        var subject = UserManager.Instance.Owner.uSubject;
+        subject.LuckdrawGearIndex = 2;
+        subject.LuckdrawTimer = Util.NowUnixTime() - 1;
+        var badge = withdraw.transform.GetChildByName("m_LuckTime").gameObject;
+        badge.SetActive(true);
+        Player.RunFor(0.1f);
+        Assert.Equal(1, subject.LuckdrawGetIndex);
+        Assert.InRange(subject.LuckdrawTimer - Util.NowUnixTime(), 599, 600);
+        Assert.True(badge.activeSelf);
+
+        subject.LuckdrawTimer = Util.NowUnixTime() - 1;
+        Player.RunFor(1.1f);
+        Assert.Equal(2, subject.LuckdrawGetIndex);
+        Assert.False(badge.activeSelf);
+    }
 }
 
 public class WinRuleTests
