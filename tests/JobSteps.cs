@@ -14,10 +14,10 @@ public static class JobSteps
         ";
 
     /// <summary>ToBoard, then the start window is closed and the first question's buttons have slid in
-    /// (they take taps 1.4 s after a question opens; the steps wait 1.7 s).</summary>
+    /// (they take taps 1.4 s after a question opens; the steps wait 2.5 s).</summary>
     public const string Enter = ToBoard + @"
         click StartAnswerWnd/Panel/m_Go
-        wait 1.7
+        wait 2.5
         ";
 
     /// <summary>The taps that answer questions 1..7 of cfg_psubject right. Fill-word puts the two
@@ -43,7 +43,7 @@ public static class JobSteps
     {
         var script = "";
         for (int question = first; question <= last; question++)
-            script += Right(question) + "click WinWnd/m_root/m_btnGoNext\n" + (question % 3 == 0 ? "waitfor TostVideoWnd\n" : "") + "wait 1.7\n";
+            script += Right(question) + "click WinWnd/m_root/m_btnGoNext\n" + (question % 3 == 0 ? "waitfor TostVideoWnd\n" : "") + "wait 2.5\n";
         return script;
     }
 

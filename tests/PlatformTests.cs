@@ -72,7 +72,7 @@ public class PlatformTests
         var output = Checked(GameRun.Play(Enter + Right(1) + @"
             click WinWnd/m_root/m_btnGoNext
             click ProblemWnd/m_btnGo
-            wait 1.7
+            wait 2.5
             click GuessWord/CommonSubject/btnRight
             wait 0.1"));
         InOrder(output, "RequestMusicAudioSuccess", "[Audio] play http://127.0.0.1:17800/static/speech.mp3", "> click GuessIdiom",

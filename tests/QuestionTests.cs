@@ -44,17 +44,17 @@ public class QuestionTests
             wait 0.1
             show
             click StartAnswerWnd/Panel/m_Go
-            wait 1.6" + Right(1) + @"
+            wait 2.5" + Right(1) + @"
             click WinWnd/m_root/m_btnGoNext
             click ProblemWnd/m_btnGo
-            wait 1.7
+            wait 2.5
             show" + Right(2) + @"
             click WinWnd/m_root/m_btnGoNext
-            wait 1.7
+            wait 2.5
             show" + Right(3) + @"
             click WinWnd/m_root/m_btnGoNext
             waitfor TostVideoWnd
-            wait 1.7
+            wait 2.5
             show" + Right(4) + @"
             show
             click WinWnd/m_root/m_btnGoNext
@@ -87,13 +87,13 @@ public class QuestionTests
         var output = Checked(GameRun.Play(new string[0], folder, Enter + Right(1) + @"
             click WinWnd/m_root/m_btnGoNext
             click ProblemWnd/m_btnGo
-            wait 1.7
+            wait 2.5
             click GuessWord/CommonSubject/btnRight
             waitfor FailWnd
             show
             click FailWnd/m_root/m_btnRevive
             waitfor LookPicture
-            wait 1.7
+            wait 2.5
             show
             click LookPicture/CommonSubject/btnRight
             waitfor FailWnd

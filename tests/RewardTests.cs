@@ -36,11 +36,11 @@ public class RewardTests
             wait 0.1
             show
             click ProblemWnd/m_btnGo
-            wait 1.6" + AnswerRight(2, 2) + Right(3) + @"
+            wait 2.5" + AnswerRight(2, 2) + Right(3) + @"
             click WinWnd/m_root/m_btnGoNext
             waitfor TostVideoWnd
             show
-            wait 1.7" + AnswerRight(4, 5) + Right(6) + @"
+            wait 2.5" + AnswerRight(4, 5) + Right(6) + @"
             show"));
         var screens = Screens(output);
         Assert.Contains("FlyIconContainer\n          FlyIcon(Clone) [Image redPacket", screens[0]);
