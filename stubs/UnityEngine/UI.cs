@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI: UnityEngine.UI widgets (Text, Image, Button, Toggle, ToggleGroup,
+// Stand-in for Unity's UI: UnityEngine.UI widgets (Text, Image, Button, Toggle,
 // InputField, Graphic, Canvas), CanvasGroup, Animator, Camera, RectTransformUtility and
 // UnityEngine.EventSystems.EventSystem. Nothing is drawn: the player's "show" prints their state.
 using System;
