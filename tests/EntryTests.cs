@@ -88,7 +88,7 @@ public class EntryTests
             wait 0.1
             show"));
         var screens = Screens(output);
-        Assert.Equal(5, screens.Length);
+        Assert.True(screens.Length == 5, output);
         Assert.Contains("[Application] Quit", output);
         Assert.DoesNotContain("> quit", output);
         foreach (int opened in new[] { 0, 2, 3 })
