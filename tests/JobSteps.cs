@@ -38,7 +38,7 @@ public static class JobSteps
 
     /// <summary>Answers the questions first..last right from a fresh save, collecting each reward
     /// plainly, and waits until the next question takes taps. Every third plain collect also plays a
-    /// video, whose reward opens TostVideoWnd and the question once more.</summary>
+    /// video, whose reward opens TostVideoWnd.</summary>
     public static string AnswerRight(int first, int last)
     {
         var script = "";
@@ -47,11 +47,14 @@ public static class JobSteps
         return script;
     }
 
-    /// <summary>The run's output with its colour tags dropped, once it is seen to hold no exception.</summary>
+    /// <summary>The run's output with its colour tags dropped, once it is seen to hold no exception but
+    /// the one the game meets on Unity too: the video of a third plain collect pays after the win
+    /// window is gone, and its red packets can't fly from the destroyed button.</summary>
     public static string Checked(string output)
     {
-        int exception = output.IndexOf("[Exception]");
-        Assert.True(exception < 0, exception < 0 ? "" : output.Substring(exception, Math.Min(1500, output.Length - exception)));
+        var exception = Regex.Matches(output, @"^\[Exception\] .*(\n   at .*)*", RegexOptions.Multiline).FirstOrDefault(match =>
+            !(match.Value.StartsWith("[Exception] UnityEngine.MissingReferenceException") && match.Value.Contains("at UI_WinLogic.VideoRewardGain()")));
+        Assert.True(exception == null, exception?.Value);
         return Regex.Replace(output, "</?color[^>]*>", "");
     }
 

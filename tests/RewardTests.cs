@@ -45,6 +45,7 @@ public class RewardTests
         var screens = Screens(output);
         Assert.Contains("FlyIconContainer\n          FlyIcon(Clone) [Image redPacket", screens[0]);
         Assert.Single(Regex.Matches(output, @"\[Android\] showRewardVideo\("));
+        Assert.Equal(5, Regex.Matches(output, @"\[Audio\] play once gold").Count);
         Assert.Equal("获得翻倍奖励+0.30智力", TextOf(screens[1], "m_txtTost"));
         Assert.Equal("+0.20智力", TextOf(screens[2], "m_txtReward"));
         Assert.Equal("连对x6加成10%(0.02智力)", TextOf(screens[2], "m_txtDouble"));

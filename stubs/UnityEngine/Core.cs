@@ -33,6 +33,11 @@ namespace UnityEngine
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         public int GetInstanceID() => GetHashCode();
         internal Object ShallowCopy() => (Object)MemberwiseClone();
+        /// <summary>Unity's rule for a destroyed object's engine members: they throw.</summary>
+        internal void Alive()
+        {
+            if (destroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+        }
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false);
@@ -53,6 +58,11 @@ namespace UnityEngine
             if (go == null) return;
             go.transform.root.gameObject.keep = true;
         }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -78,9 +88,10 @@ namespace UnityEngine
             if (scene) Loop.AddRoot(this);
         }
 
-        public Transform transform => (Transform)comps[0];
+        internal Transform tf => (Transform)comps[0];
+        public Transform transform { get { Alive(); return tf; } }
         public GameObject gameObject => this;
-        public bool activeSelf => selfActive;
+        public bool activeSelf { get { Alive(); return selfActive; } }
         public bool activeInHierarchy
         {
             get { for (Transform t = transform; t != null; t = t.parent) if (!t.gameObject.selfActive) return false; return true; }
@@ -89,6 +100,7 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            Alive();
             if (selfActive == value) return;
             bool was = Live;
             selfActive = value;
@@ -100,6 +112,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
+            Alive();
             if (type == typeof(Transform)) return transform;
             if (type == typeof(RectTransform) && transform is RectTransform) return transform;
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
@@ -112,14 +125,15 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type t) => comps.FirstOrDefault(c => t.IsInstanceOfType(c));
-        public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
+        public T GetComponent<T>() { Alive(); return comps.OfType<T>().FirstOrDefault(); }
+        public Component GetComponent(Type t) { Alive(); return comps.FirstOrDefault(c => t.IsInstanceOfType(c)); }
+        public T[] GetComponents<T>() { Alive(); return comps.OfType<T>().ToArray(); }
 
         /// <summary>Calls methodName on every MonoBehaviour of this object (private too), with value as argument if the method takes one.</summary>
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool found = false;
+            Alive();
             if (!activeInHierarchy) return;
             foreach (MonoBehaviour mb in comps.OfType<MonoBehaviour>().ToArray())
                 found |= Lifecycle.Call(mb, methodName, value, true);
@@ -149,13 +163,13 @@ namespace UnityEngine
     public class Component : Object
     {
         [NonSerialized] internal GameObject go;
-        public GameObject gameObject => go;
-        public Transform transform => go?.transform;
+        public GameObject gameObject { get { Alive(); return go; } }
+        public Transform transform { get { Alive(); return go?.tf; } }
         public override string name { get => go?.name; set { if (go != null) go.name = value; } }
-        public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type t) => go.GetComponent(t);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public Component GetComponent(Type t) => gameObject.GetComponent(t);
+        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, value, options);
     }
 
     public class Behaviour : Component
@@ -204,6 +218,7 @@ namespace UnityEngine
         /// <summary>Walks child names along "a/b/c"; null where a node is missing.</summary>
         public Transform Find(string path)
         {
+            Alive();
             Transform t = this;
             foreach (string part in path.Split('/'))
             {
@@ -217,6 +232,7 @@ namespace UnityEngine
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
+            Alive();
             if ((object)p == m_parent) return;
             Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
             bool was = go.Live;
@@ -236,8 +252,8 @@ namespace UnityEngine
         }
         static float Div(float a, float b) => b == 0 ? a : a / b;
 
-        public Vector3 localPosition { get => m_localPosition; set => m_localPosition = value; }
-        public Vector3 localScale { get => m_localScale; set => m_localScale = value; }
+        public Vector3 localPosition { get { Alive(); return m_localPosition; } set { Alive(); m_localPosition = value; } }
+        public Vector3 localScale { get { Alive(); return m_localScale; } set { Alive(); m_localScale = value; } }
         public Quaternion localRotation { get => m_localRotation; set => m_localRotation = value; }
         public Vector3 lossyScale => m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale);
         public Quaternion rotation

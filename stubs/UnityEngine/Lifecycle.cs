@@ -284,8 +284,8 @@ namespace UnityEngine
             while (stack.Count > 0)
             {
                 Transform t = stack.Pop();
-                if (t.gameObject.destroyed) continue;
-                yield return t.gameObject;
+                if (t.go.destroyed) continue;
+                yield return t.go;
                 for (int i = t.children.Count - 1; i >= 0; i--) stack.Push(t.children[i]);
             }
         }
@@ -299,7 +299,7 @@ namespace UnityEngine
             {
                 if (go.Live) Lifecycle.Deactivate(go);
                 DestroyTree(go);
-                if (go.transform.m_parent != null) go.transform.m_parent.children.Remove(go.transform);
+                if (go.tf.m_parent != null) go.tf.m_parent.children.Remove(go.tf);
                 else roots.Remove(go);
             }
             else if (o is Transform t) DestroyNow(t.gameObject);
