@@ -91,11 +91,11 @@ public class EngineLibraryTests
         InProcess.Start(typeof(BundleManager));
         var tables = TableManager.Instance;
         tables.LoadTableData();
-        Assert.Equal(20, tables.GetPSubjectData().Count);
+        Assert.Equal(150, tables.GetPSubjectData().Count);
         Assert.All(tables.GetPSubjectData(), row => Assert.Same(row, tables.GetPSubjectByKey(row.id)));
         Assert.Equal("3000|6000", tables.GetPSubjectByKey(2).redpackage);
         Assert.Same(tables.GetPSubjectByKey(2), Singleton<TableData<PSubject>>.Instance.GetDataByKey(2));
-        Assert.Null(tables.GetPSubjectByKey(21));
+        Assert.Null(tables.GetPSubjectByKey(151));
         Assert.Equal("填字", tables.GetPSubjectCateByKey(4).name);
         Assert.Equal(new[] { "win", "fail", "gold" }, tables.GetPSoundData().Select(s => s.name));
         Assert.Equal("HttpURL", tables.GetPConfigByKey(1).key);
