@@ -42,6 +42,7 @@ public static class UIHelper
     /// </summary>
     public static void ShowTips(string text)
     {
+        MonoSingleton<UIManager>.Instance.CloseWndBy("TipWnd");
         MonoSingleton<UIManager>.Instance.OpenWndBy("TipWnd");
         Singleton<ExNotify>.Instance.SendNotification(CLIENT_NOTIFI_ID.TIP_OPEN, text);
     }

@@ -103,4 +103,17 @@ public class UIManagerTests
         ui.CloseWndBy("ProtocolWnd");
         Assert.False(ui.CheckWndOpened("ProtocolWnd"));
     }
+
+    [Fact]
+    public void ATipShownWhileAnotherIsUpGetsItsFullTime()
+    {
+        var ui = Start();
+        UIHelper.ShowTips("需要绑定微信哦！");
+        Player.RunFor(1.6f);
+        UIHelper.ShowTips("继续答对5道题可以抽奖哦");
+        Player.RunFor(1f);
+        var tip = ui.GetWnd("TipWnd");
+        Assert.Equal("继续答对5道题可以抽奖哦", tip.transform.Find("m_Text").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal(1f, tip.GetComponent<CanvasGroup>().alpha);
+    }
 }
