@@ -4,7 +4,7 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The game config as game/config answers it (notes/server.md): each value is JSON text.</summary>
+/// <summary>The game config as game/config answers it (the server stand-in's config): each value is JSON text.</summary>
 static class GameConfig
 {
     public static JsonData Parse() => JsonMapper.ToObject(JsonMapper.ToJson(new Dictionary<string, string>

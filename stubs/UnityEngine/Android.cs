@@ -2,7 +2,8 @@
 // the phone behind it: the static currentActivity of com.unity3d.player.UnityPlayer answers the calls a
 // game makes (device and app facts, an ad SDK whose ads are always ready, WeChat sign-in, clipboard,
 // share, BI logs). Each call is printed as one line; what the phone reports back arrives a moment later,
-// on a later frame, as a Unity message to the GameObject named AndroidPhone.Receiver. Settings: notes/engine-io.md.
+// on a later frame, as a Unity message to the GameObject named AndroidPhone.Receiver. Settings: the README's
+// PHONE_* variables.
 using System;
 using System.Globalization;
 using System.Linq;

@@ -160,8 +160,17 @@ namespace UnityEngine
             return Loop.AllObjects().Where(g => { string p = g.transform.Path; return p == path || p.EndsWith("/" + path); }).ToList();
         }
 
+        /// <summary>The one active object at PATH that passes ok; PATH#N is the Nth active match, in the order show lists them.</summary>
         static GameObject One(string path, Func<GameObject, bool> ok, string what)
         {
+            int hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out int n) && n > 0)
+            {
+                var shown = Match(path.Substring(0, hash)).Where(g => g.activeInHierarchy).ToList();
+                if (n > shown.Count) throw new CommandError(path + ": only " + shown.Count + " active matches");
+                if (!ok(shown[n - 1])) throw new CommandError("no " + what + " at " + path);
+                return shown[n - 1];
+            }
             var all = Match(path);
             var active = all.Where(g => g.activeInHierarchy && ok(g)).ToList();
             if (active.Count == 1) return active[0];
