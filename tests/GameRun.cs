@@ -1,7 +1,6 @@
 // Runs the start (example/) as a child process against a fresh game server stand-in, feeding it
 // typed commands and returning everything it printed.
 using System.Diagnostics;
-using System.Net.Sockets;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -35,14 +34,20 @@ public static class GameRun
             return scripts.Select(script => Launch(dataFolder, script)).ToArray();
     }
 
-    /// <summary>Starts a fresh game server stand-in on the game's port; disposing stops it. One at a
-    /// time across processes, since the port is the game's.</summary>
+    /// <summary>Starts a fresh game server stand-in on the game's port and waits until it says it
+    /// listens; disposing stops it. One at a time across processes, since the port is the game's.
+    /// (Probing the port instead would connect while the listener starts, which can crash it.)</summary>
     public static IDisposable Server(params string[] serverArgs)
     {
         var portLock = PortLock();
         var server = Start(Dll("stubs/GameServer", "GameServer"), string.Join(" ", serverArgs), null);
-        WaitForPort(17800);
-        return new Stopper(() => { server.Kill(true); server.WaitForExit(); server.Dispose(); portLock.Dispose(); });
+        var listening = new ManualResetEventSlim();
+        server.OutputDataReceived += (_, line) => { if (line.Data?.StartsWith("game server stand-in listening") == true) listening.Set(); };
+        server.BeginOutputReadLine();
+        var stop = new Stopper(() => { server.Kill(true); server.WaitForExit(); server.Dispose(); portLock.Dispose(); });
+        while (!listening.Wait(100))
+            if (server.HasExited) { stop.Dispose(); throw new InvalidOperationException("the game server stand-in ended before it listened"); }
+        return stop;
     }
 
     static FileStream PortLock()
@@ -83,20 +88,11 @@ public static class GameRun
         var info = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + args)
         {
             RedirectStandardInput = dataFolder != null,
-            RedirectStandardOutput = dataFolder != null,
+            RedirectStandardOutput = true,
             UseShellExecute = false,
         };
         if (dataFolder != null) info.Environment["UNITY_PERSISTENT_DATA"] = dataFolder;
         info.Environment["PHONE_DELAY"] = "0.2";
         return Process.Start(info);
-    }
-
-    static void WaitForPort(int port)
-    {
-        for (var i = 0; i < 100; i++)
-        {
-            try { using var client = new TcpClient("127.0.0.1", port); return; }
-            catch (SocketException) { Thread.Sleep(100); }
-        }
     }
 }
