@@ -3,10 +3,18 @@ using System.Security.Cryptography.X509Certificates;
 using UnityEngine.Networking;
 
 /// <summary>
-/// Accepts a server certificate only when a chain can be built for it, without checking revocation.
+/// Accepts a server certificate only when a chain can be built for it, without checking revocation,
+/// and it is issued for the host that the request goes to.
 /// </summary>
 public class BypassCertificate : CertificateHandler
 {
+    private readonly string host;
+
+    public BypassCertificate(string host)
+    {
+        this.host = host;
+    }
+
     protected override bool ValidateCertificate(byte[] certificateData)
     {
         // An empty or absent certificate is rejected.
@@ -21,7 +29,7 @@ public class BypassCertificate : CertificateHandler
             using (X509Chain chain = new X509Chain())
             {
                 chain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
-                return chain.Build(certificate);
+                return chain.Build(certificate) && certificate.MatchesHostname(host);
             }
         }
         catch (Exception)

@@ -300,7 +300,7 @@ public class HttpDriver : MonoSingleton<HttpDriver>
         UnityWebRequest engine;
         if (requestType == HttpRequestType.GET)
         {
-            string dataStr = JsonMapper.ToJson(data);
+            string dataStr = HttpUtility.GetOriginalDataString(data);
             if (dataStr != "")
             {
                 requestURL = requestURL + "?" + dataStr;
@@ -332,7 +332,7 @@ public class HttpDriver : MonoSingleton<HttpDriver>
         yield return engine.SendWebRequest();
         isNetWorking = false;
         Debuger.Log("服务器返回：" + debug + "\n服务器返回值:" + engine.downloadHandler.text);
-        jsonDataRequestInfoList.RemoveAt(0);
+        jsonDataRequestInfoList.Remove(lastJsonDataRequestInfo);
         debug += "消耗时间：" + (DateTime.UtcNow - debugTime).TotalMilliseconds / 1000 + "秒\n";
 
         if (engine.isNetworkError) //网络不通
@@ -437,7 +437,7 @@ public class HttpDriver : MonoSingleton<HttpDriver>
         UnityWebRequest engine;
         if (requestType == HttpRequestType.GET)
         {
-            string dataStr = JsonMapper.ToJson(data);
+            string dataStr = HttpUtility.GetOriginalDataString(data);
             if (dataStr != "")
             {
                 requestURL = requestURL + "?" + dataStr;

@@ -1178,27 +1178,27 @@ public class HttpManager : MonoSingleton<HttpManager>
             {
                 if (addPropRequestList[i].ContainsKey("num"))
                 {
-                    sameList[0]["num"] = int.Parse(sameList[0]["num"].ToString()) + int.Parse(addPropRequestList[i]["num"].ToString());
+                    sameList[0]["num"] = (sameList[0].ContainsKey("num") ? int.Parse(sameList[0]["num"].ToString()) : 0) + int.Parse(addPropRequestList[i]["num"].ToString());
                 }
 
                 if (addPropRequestList[i].ContainsKey("propPower"))
                 {
-                    sameList[0]["propPower"] = int.Parse(sameList[0]["propPower"].ToString()) + int.Parse(addPropRequestList[i]["propPower"].ToString());
+                    sameList[0]["propPower"] = (sameList[0].ContainsKey("propPower") ? int.Parse(sameList[0]["propPower"].ToString()) : 0) + int.Parse(addPropRequestList[i]["propPower"].ToString());
                 }
 
                 if (addPropRequestList[i].ContainsKey("propStatus"))
                 {
-                    sameList[0]["propStatus"] = int.Parse(sameList[0]["propStatus"].ToString()) + int.Parse(addPropRequestList[i]["propStatus"].ToString());
+                    sameList[0]["propStatus"] = (sameList[0].ContainsKey("propStatus") ? int.Parse(sameList[0]["propStatus"].ToString()) : 0) + int.Parse(addPropRequestList[i]["propStatus"].ToString());
                 }
 
                 if (addPropRequestList[i].ContainsKey("income"))
                 {
-                    sameList[0]["income"] = int.Parse(sameList[0]["income"].ToString()) + int.Parse(addPropRequestList[i]["income"].ToString());
+                    sameList[0]["income"] = (sameList[0].ContainsKey("income") ? int.Parse(sameList[0]["income"].ToString()) : 0) + int.Parse(addPropRequestList[i]["income"].ToString());
                 }
 
                 if (addPropRequestList[i].ContainsKey("level"))
                 {
-                    sameList[0]["level"] = int.Parse(sameList[0]["level"].ToString()) + int.Parse(addPropRequestList[i]["level"].ToString());
+                    sameList[0]["level"] = (sameList[0].ContainsKey("level") ? int.Parse(sameList[0]["level"].ToString()) : 0) + int.Parse(addPropRequestList[i]["level"].ToString());
                 }
                 continue;
             }

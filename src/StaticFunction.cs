@@ -244,11 +244,13 @@ public class StaticFunction
 
     public byte[] RSAEncrypt(byte[] data, string publicKey)
     {
-        RSACryptoServiceProvider GetEncyption = new RSACryptoServiceProvider();
-        GetEncyption.FromXmlString(publicKey);
-        // Passing false selects PKCS#1 v1.5 padding.
-        byte[] inputEncryptionBytes = GetEncyption.Encrypt(data, false);
-        return inputEncryptionBytes;
+        using (RSACryptoServiceProvider GetEncyption = new RSACryptoServiceProvider())
+        {
+            GetEncyption.FromXmlString(publicKey);
+            // Passing false selects PKCS#1 v1.5 padding.
+            byte[] inputEncryptionBytes = GetEncyption.Encrypt(data, false);
+            return inputEncryptionBytes;
+        }
     }
 
     /// <summary>
@@ -313,10 +315,20 @@ public class StaticFunction
         {
             rsa.FromXmlString(strPrivateKey);
             byte[] readText = Convert.FromBase64String(strEntryText);
-            // The whole decoded payload goes to one Decrypt call, so this matches the single-block
-            // output of RSAEncrypt.
-            byte[] DecrText = rsa.Decrypt(readText, false);
-            return Encoding.UTF8.GetString(DecrText);
+            // RSAEncrypt joins one ciphertext of KeySize / 8 bytes per block, so each is decrypted
+            // alone and the plain bytes are joined before they are read as UTF-8.
+            int blockSize = rsa.KeySize / 8;
+            using (MemoryStream msOutput = new MemoryStream())
+            {
+                for (int offset = 0; offset < readText.Length; offset += blockSize)
+                {
+                    byte[] block = new byte[Math.Min(blockSize, readText.Length - offset)];
+                    Array.Copy(readText, offset, block, 0, block.Length);
+                    byte[] DecrText = rsa.Decrypt(block, false);
+                    msOutput.Write(DecrText, 0, DecrText.Length);
+                }
+                return Encoding.UTF8.GetString(msOutput.ToArray());
+            }
         }
     }
 

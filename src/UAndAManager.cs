@@ -382,9 +382,9 @@ public class UAndAManager : MonoBehaviour
             {
                 PlayerInfo.Instance.ecpmList.RemoveAt(0);
             }
-            // float.Parse uses the current culture and throws on malformed input, which would also
-            // skip the tips and the follow-up interstitial.
-            float tmpEcpm = (float)System.Math.Round(float.Parse(ecpm), 2);
+            // Android sends the figure with a dot, so it is read in the invariant culture; malformed
+            // input throws, which would also skip the tips and the follow-up interstitial.
+            float tmpEcpm = (float)System.Math.Round(float.Parse(ecpm, System.Globalization.CultureInfo.InvariantCulture), 2);
             PlayerInfo.Instance.ecpmList.Add(tmpEcpm);
             MonoSingleton<HttpManager>.Instance.RequestUserEcpm(updateGameInfo);
         }
@@ -594,6 +594,7 @@ public class UAndAManager : MonoBehaviour
         else if (!jsonDict.Contains("openId"))
         {
             UIHelper.ShowTips("已绑定过其他账号，请更换微信重新绑定！");
+            return;
         }
         if (jsonDict.Contains("openId"))
             PlayerInfo.Instance.wxopenId = jsonData["openId"].ToString();

@@ -56,13 +56,11 @@ public class StaticFunctionTests
         byte[] raw = F.RSAEncrypt(Encoding.UTF8.GetBytes("abc"), publicKey);
         Assert.Equal("abc", F.RSADecrypt(Convert.ToBase64String(raw), privateKey));
 
-        // each block decrypts alone, and together they give the text back
+        // long text goes in several blocks, and decrypting the whole gives it back
         string text = string.Concat(Enumerable.Repeat("0123456789", 10));
-        byte[] cipher = Convert.FromBase64String(F.RSAEncrypt(text, publicKey));
-        int size = raw.Length;
-        Assert.True(cipher.Length > size && cipher.Length % size == 0);
-        string back = string.Concat(cipher.Chunk(size).Select(b => F.RSADecrypt(Convert.ToBase64String(b), privateKey)));
-        Assert.Equal(text, back);
+        string encrypted = F.RSAEncrypt(text, publicKey);
+        Assert.True(Convert.FromBase64String(encrypted).Length > raw.Length);
+        Assert.Equal(text, F.RSADecrypt(encrypted, privateKey));
     }
 
     [Fact]
@@ -306,22 +304,26 @@ public class CoreLibraryTests
     }
 
     [Fact]
-    public void BypassCertificateAcceptsOnlyACertificateWithAChain()
+    public void BypassCertificateAcceptsOnlyACertificateWithAChainForTheRequestedHost()
     {
         var validate = typeof(BypassCertificate).GetMethod("ValidateCertificate", BindingFlags.NonPublic | BindingFlags.Instance);
-        bool Accepts(byte[] data) => (bool)validate.Invoke(new BypassCertificate(), new object[] { data });
+        bool Accepts(byte[] data, string host = "game.example") => (bool)validate.Invoke(new BypassCertificate(host), new object[] { data });
 
         using var rsa = RSA.Create(2048);
-        var request = new CertificateRequest("CN=self", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        var request = new CertificateRequest("CN=game.example", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
         byte[] selfSigned = request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1)).RawData;
         using var store = new X509Store(StoreName.Root, StoreLocation.LocalMachine);
         store.Open(OpenFlags.ReadOnly);
-        byte[] trustedRoot = store.Certificates.Find(X509FindType.FindByTimeValid, DateTime.Now, false)[0].RawData;
+        // a trusted root whose name reads as a host name
+        var root = store.Certificates.Find(X509FindType.FindByTimeValid, DateTime.Now, false)
+            .First(c => c.GetNameInfo(X509NameType.DnsName, false) is var name && name != "" && !name.Contains(' '));
+        string rootName = root.GetNameInfo(X509NameType.DnsName, false);
 
         Assert.False(Accepts(null));
         Assert.False(Accepts(new byte[0]));
         Assert.False(Accepts(new byte[] { 1, 2, 3 }));
         Assert.False(Accepts(selfSigned));
-        Assert.True(Accepts(trustedRoot));
+        Assert.False(Accepts(root.RawData));
+        Assert.True(Accepts(root.RawData, rootName));
     }
 }

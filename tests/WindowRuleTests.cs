@@ -147,11 +147,11 @@ public class HttpManagerRuleTests
             var http = HttpManager.Instance;
             http.RequestAddProp(101, 1);
             http.RequestAddProp(102, 1, income: 5);
-            http.RequestAddProp(101, 2);
+            http.RequestAddProp(101, 2, income: 7);
             Assert.DoesNotContain("/user/add", Player.Command("wait 2"));
             string batch = Player.Command("wait 1.5");
             Assert.Single(Regex.Matches(batch, "客户端请求：URL地址：http://127.0.0.1:17800/user/add"));
-            Assert.Matches(@"URL地址：http://127.0.0.1:17800/user/addList\n数据:\[\{""propId"":101,""num"":3,""seed"":""\d+""\},\{""propId"":102,""num"":1,""income"":5,""seed"":""\d+""\}\]", batch);
+            Assert.Matches(@"URL地址：http://127.0.0.1:17800/user/addList\n数据:\[\{""propId"":101,""num"":3,""seed"":""\d+"",""income"":7\},\{""propId"":102,""num"":1,""income"":5,""seed"":""\d+""\}\]", batch);
 
             // more than 3 s after the last send a request goes out alone at once
             Player.RunFor(3.2f);
