@@ -93,9 +93,14 @@ public class ExNotify : Singleton<ExNotify>
             NotifyArgs LMenssageObject = new NotifyArgs();
             LMenssageObject.NotifyID = notifyID;
             LMenssageObject.Args = arg;
-            for (int i = 0; i < coderContextList.Count; i++)
+            // The loop walks a copy, so a callback that unregisters listeners doesn't shift the
+            // rest; a listener removed by an earlier callback of this round is skipped.
+            foreach (NotifyContext context in coderContextList.ToArray())
             {
-                coderContextList[i].Callback(LMenssageObject);
+                if (coderContextList.Contains(context))
+                {
+                    context.Callback(LMenssageObject);
+                }
             }
         }
     }

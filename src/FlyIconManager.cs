@@ -107,8 +107,8 @@ using UnityEngine.UI;
             (flyIcon.transform as RectTransform).sizeDelta = iconSize;
             (flyIcon.transform as RectTransform).anchoredPosition = startPosition;
 
-            // The control point sets the bend: its x sits between this object's x and the end x,
-            // moved by the bias, and its y is the average of the two.
+            // The control point sets the bend: its x sits between the start x and the end x, moved
+            // by the bias, and its y is the average of the two.
             Vector3[] waypoints = new Vector3[3];
             waypoints[0] = startPosition;
 
@@ -116,8 +116,8 @@ using UnityEngine.UI;
             float ran = Random.Range(-range, range);
             // Example: from x 0 to end x 100, a bias of 0.3 gives a control x of 100 * 1.3 / 2 =
             // 65, pulling the curve past the midpoint of 50.
-            waypoints[1] = new Vector3(transform.position.x + (endPosition.x - transform.position.x) * (1 + range) / 2
-                , (endPosition.y + transform.position.y) / 2, 0);
+            waypoints[1] = new Vector3(startPosition.x + (endPosition.x - startPosition.x) * (1 + range) / 2
+                , (endPosition.y + startPosition.y) / 2, 0);
             waypoints[2] = new Vector3(endPosition.x, endPosition.y, 0);
 
             // Linear ease keeps the speed even along the curve; PathMode.Ignore leaves rotation to

@@ -42,11 +42,13 @@ public class Game : MonoSingleton<Game>
         Application.targetFrameRate = 60;
         // Keeps the screen on during play.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
+        bundleManager = BundleManager.Instance;
         sound = Sound.Instance;
         uIManager = UIManager.Instance;
         userManager = UserManager.Instance;
         httpManager = HttpManager.Instance;
         httpDriver = HttpDriver.Instance;
+        sceneMgr = SceneMgr.Instance;
         staticData = StaticData.Instance;
         // Tables and resources load before the word data and the entry window, which may depend on
         // them.

@@ -1,6 +1,6 @@
 /*
  * Answers sprite atlas requests by loading the requested atlas from the sprite_atlas bundle in
- * StreamingAssets. The handler subscribes in Awake and unsubscribes in OnDisable. The bundle is
+ * StreamingAssets. The handler subscribes in OnEnable and unsubscribes in OnDisable. The bundle is
  * loaded on the first request and reused after that.
  */
 using UnityEngine;
@@ -14,7 +14,10 @@ public class SpriteAtlasLoader : MonoSingleton<SpriteAtlasLoader>
     protected override void Awake()
     {
         base.Awake();
+    }
 
+    void OnEnable()
+    {
         SpriteAtlasManager.atlasRequested += AtlasRequested;
     }
 

@@ -281,7 +281,8 @@ public sealed class UIManager : MonoSingleton<UIManager>
             return;
         }
 
-        GameObject go = Instantiate(Resources.Load(string.Format("Windows/{0}", mediatorName))) as GameObject;
+        UnityEngine.Object prefab = Resources.Load(string.Format("Windows/{0}", mediatorName));
+        GameObject go = prefab != null ? Instantiate(prefab) as GameObject : null;
         if (go != null)
         {
             go.name = mediatorName;

@@ -121,6 +121,11 @@ public class UI_LoadLogic : UI_Load
         m_bar.fillAmount = v / 100f;
     }
 
+    void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= OnLevelWasLoadedCallback;
+    }
+
     void OnLevelWasLoadedCallback(Scene sc, LoadSceneMode ls)
     {
         //清理内存

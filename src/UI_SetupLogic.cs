@@ -101,7 +101,7 @@ public class UI_SetupLogic : UI_Setup
         int width = 1920;
         int height = 1080;
 
-        if (!wr.isNetworkError)
+        if (!wr.isNetworkError && !wr.isHttpError)
         {
             Texture2D tex = new Texture2D(width, height);
 
@@ -116,6 +116,7 @@ public class UI_SetupLogic : UI_Setup
 
             m_Head.GetComponent<Image>().sprite = sprite;
         }
+        wr.Dispose();
     }
 
 

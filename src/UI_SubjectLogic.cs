@@ -227,7 +227,7 @@ public class UI_SubjectLogic : UI_Subject
             }
         }
         // 取1个
-        string csentence = sentences[UnityEngine.Random.Range(0, sentences.Length - 1)];
+        string csentence = sentences[UnityEngine.Random.Range(0, sentences.Length)];
         //取全名第一个字和最后一个字符
         string nname = "";
         for (int i = 0; i < csentence.Length; i++)

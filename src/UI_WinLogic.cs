@@ -48,14 +48,14 @@ public class UI_WinLogic : UI_Win
     private void OnInitContext()
     {
         UAndAManager.Instance.loadNative();
-        // Subject Id 1 and 2 get a plain label; later subjects advertise the 3-5x video reward.
+        // Subject Id 1 and 2 get a plain label; later subjects advertise the doubled video reward.
         if (MonoSingleton<UserManager>.Instance.Owner.uSubject.Id <= 2)
         {
             m_txtDoubleGet.text = "领取奖励";
         }
         else
         {
-            m_txtDoubleGet.text = "领取3-5倍奖励";
+            m_txtDoubleGet.text = "领取双倍奖励";
         }
         MonoSingleton<Game>.Instance.sound.PlayEffect("win");
         UIHelper.SetActive(false, m_btnWithdraw);
@@ -83,8 +83,8 @@ public class UI_WinLogic : UI_Win
     {
         // Id minus one is the level just completed, since Id already points at the next subject.
         UAndAManager.Instance.setBiLog2("layer_level", (MonoSingleton<UserManager>.Instance.Owner.uSubject.Id - 1).ToString(), "double");
-        // The ad prompt quotes five times Reward, while the payout callback credits only double.
-        UAndAManager.Instance.showReward(true, (Reward * 5f / 10000).ToString("F2"), VideoRewardGain, "");
+        // The ad prompt quotes double Reward, which the payout callback credits.
+        UAndAManager.Instance.showReward(true, (Reward * 2f / 10000).ToString("F2"), VideoRewardGain, "");
     }
     private void VideoRewardGain()
     {
@@ -102,12 +102,13 @@ public class UI_WinLogic : UI_Win
     {
         //广告
         MonoSingleton<UserManager>.Instance.Owner.uSubject.LevelPopTostCount += 1;
-        // Every third plain collect also shows a video whose callback credits double, in addition
-        // to the single payout below, which still runs.
+        // Every third plain collect shows a video instead, whose callback credits double and
+        // closes the window; the single payout below is then left out.
         if (MonoSingleton<UserManager>.Instance.Owner.uSubject.LevelPopTostCount >= 3)
         {
             UAndAManager.Instance.setBiLog2("layer_level", (MonoSingleton<UserManager>.Instance.Owner.uSubject.Id - 1).ToString(), "get_video");
-            UAndAManager.Instance.showReward(true, (Reward * 5f / 10000).ToString("F2"), VideoRewardGain, "");
+            UAndAManager.Instance.showReward(true, (Reward * 2f / 10000).ToString("F2"), VideoRewardGain, "");
+            return;
         }
         else
         {

@@ -108,8 +108,9 @@ public class UI_WithdrawLogic : UI_Withdraw
     {
         if (notification.NotifyID == CLIENT_NOTIFI_ID.add_RedPacketNum_Success)
         {
-            // Only the header texts are redrawn; tier conditions are not re-evaluated here.
+            // The header texts are redrawn and the chosen tier's conditions checked again.
             UpdateMyInfo();
+            updateCondition(iChoose);
         }
         else if (notification.NotifyID == CLIENT_NOTIFI_ID.wx_bind)
         {
@@ -216,9 +217,9 @@ public class UI_WithdrawLogic : UI_Withdraw
         int texW = 1920;
         int texH = 1080;
 
-        // Unless there was a network error, the downloaded texture becomes a full-size sprite
-        // pivoted at its centre.
-        if (!wr.isNetworkError)
+        // Unless there was a network or HTTP error, the downloaded texture becomes a full-size
+        // sprite pivoted at its centre.
+        if (!wr.isNetworkError && !wr.isHttpError)
         {
             Texture2D tex1 = new Texture2D(texW, texH);
 
@@ -227,6 +228,7 @@ public class UI_WithdrawLogic : UI_Withdraw
             Sprite sp = Sprite.Create(tex1, new Rect(0, 0, tex1.width, tex1.height), new Vector2(0.5f, 0.5f));
             m_Head.sprite = sp;
         }
+        wr.Dispose();
     }
 
     /// <summary>
@@ -453,8 +455,8 @@ public class UI_WithdrawLogic : UI_Withdraw
         PlayerPrefs.SetString("Var_GetNewGift", "1");
         //更新红包数量
         PlayerInfo.Instance.getRedPacketNum();
-        // Fetching the records refreshes every item through updateLogList. The condition text
-        // changes only on the next selection or refresh.
+        // Fetching the records refreshes every item and the chosen tier's conditions through
+        // updateLogList.
         HttpManager.Instance.RequestWithDrawRecord(updateLogList);
     }
 
@@ -464,6 +466,7 @@ public class UI_WithdrawLogic : UI_Withdraw
         // Replaces the cached records with the data array, which CheckLog reads.
         PlayerInfo.Instance.infoLog = msg["data"];
         UpdateWithdrawList();
+        updateCondition(iChoose);
     }
 
     private void UpdateWithdrawList()

@@ -18,10 +18,11 @@ public class UserManager : MonoSingleton<UserManager>
     {
         base.Awake();
         LoadUserData();
+        long lastLoginTime = Owner.LastLoginTime;
         Owner.LastLoginTime = Util.NowUnixTime();
-        // Only the day of year is compared, so the same day number in different years counts as
-        // the same day.
-        if (System.DateTime.Now.DayOfYear != Owner.LastLoginDate)
+        // The day of year and the year of the last login are compared, so the same day number in
+        // another year counts as a new day.
+        if (System.DateTime.Now.DayOfYear != Owner.LastLoginDate || Util.ConvertLocalTime(lastLoginTime).Year != System.DateTime.Now.Year)
         {
             Owner.LastLoginDate = System.DateTime.Now.DayOfYear;
             Owner.FirstLoginDate = true;

@@ -482,6 +482,8 @@ public class Util
         return System.Convert.ToInt32(new string(interceptArr));
     }
 
+    static readonly System.Random rangeRandom = new System.Random(GetRandomSeed());
+
     /// <summary>
     /// 注意：这个方法取不到max值
     /// </summary>
@@ -490,10 +492,9 @@ public class Util
     /// <returns></returns>
     public static int Range(int min, int max)
     {
-        // Reseeds Unity's global random state on every call, which also changes what other
-        // Random.Range callers get next. Range(1, 4) yields 1, 2 or 3.
-        UnityEngine.Random.InitState(GetRandomSeed());
-        return UnityEngine.Random.Range(min, max);
+        // Draws from its own generator, seeded once from the clock, so calls in quick succession
+        // differ and Unity's global random state is left alone. Range(1, 4) yields 1, 2 or 3.
+        return rangeRandom.Next(min, max);
     }
 
     public static int RandomByWeight(int[] table)
@@ -578,11 +579,12 @@ public class Util
     {
         int randomValue = 0;
         T tempValue = default(T);//无限制类型的默认值
-        // Shuffles the list in place by swapping each position with a randomly drawn index. The
-        // same list object is returned.
+        // Shuffles the list in place by swapping each position with a randomly drawn index from
+        // that position to the last, so every order is equally likely. The same list object is
+        // returned.
         for (int i = 0; i < myList.Count; i++)
         {
-            randomValue = UnityEngine.Random.Range(0, myList.Count - 1);
+            randomValue = UnityEngine.Random.Range(i, myList.Count);
             if (randomValue != i)
             {
                 tempValue = myList[i];

@@ -37,8 +37,8 @@ public static class JobSteps
     public static string Right(int question) => "\n" + RightTaps[question] + "\nwaitfor WinWnd\n";
 
     /// <summary>Answers the questions first..last right from a fresh save, collecting each reward
-    /// plainly, and waits until the next question takes taps. Every third plain collect also plays a
-    /// video, whose reward opens TostVideoWnd.</summary>
+    /// plainly, and waits until the next question takes taps. Every third plain collect plays a
+    /// video instead, whose doubled reward opens TostVideoWnd.</summary>
     public static string AnswerRight(int first, int last)
     {
         var script = "";
@@ -47,13 +47,10 @@ public static class JobSteps
         return script;
     }
 
-    /// <summary>The run's output with its colour tags dropped, once it is seen to hold no exception but
-    /// the one the game meets on Unity too: the video of a third plain collect pays after the win
-    /// window is gone, and its red packets can't fly from the destroyed button.</summary>
+    /// <summary>The run's output with its colour tags dropped, once it is seen to hold no exception.</summary>
     public static string Checked(string output)
     {
-        var exception = Regex.Matches(output, @"^\[Exception\] .*(\n   at .*)*", RegexOptions.Multiline).FirstOrDefault(match =>
-            !(match.Value.StartsWith("[Exception] UnityEngine.MissingReferenceException") && match.Value.Contains("at UI_WinLogic.VideoRewardGain()")));
+        var exception = Regex.Matches(output, @"^\[Exception\] .*(\n   at .*)*", RegexOptions.Multiline).FirstOrDefault();
         Assert.True(exception == null, exception?.Value);
         return Regex.Replace(output, "</?color[^>]*>", "");
     }

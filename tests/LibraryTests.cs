@@ -159,6 +159,15 @@ public class UtilTests
 
         var drawn = Enumerable.Range(0, 300).Select(_ => Util.Range(1, 4)).ToHashSet();
         Assert.Equal(new[] { 1, 2, 3 }, drawn.OrderBy(n => n));
+        // Range leaves Unity's random sequence as it was
+        UnityEngine.Random.InitState(5);
+        int next = UnityEngine.Random.Range(0, 1000000);
+        UnityEngine.Random.InitState(5);
+        Util.Range(0, 10);
+        Assert.Equal(next, UnityEngine.Random.Range(0, 1000000));
+        // a shuffle of two keeps or swaps them
+        var orders = Enumerable.Range(0, 40).Select(_ => string.Concat(Util.ListRandom(new List<int> { 1, 2 }))).ToHashSet();
+        Assert.Equal(new[] { "12", "21" }, orders.OrderBy(o => o));
         Assert.Equal(new[] { 1, 2, 3 }, Util.GetRandomArray(3, 1, 3).OrderBy(n => n));
     }
 
@@ -238,6 +247,13 @@ public class CoreLibraryTests
         hub.UnRegisterNotify(CLIENT_NOTIFI_ID.wx_bind, null);
         hub.SendNotification(CLIENT_NOTIFI_ID.wx_bind);
         hub.SendNotification(CLIENT_NOTIFI_ID.RefreshMy);
+        Assert.Equal(new[] { "two" }, heard);
+
+        // a listener that unregisters its owner while the notice goes round leaves the next one heard
+        heard.Clear();
+        hub.RegisterNotify(CLIENT_NOTIFI_ID.TostVideo, n => hub.UnRegisterNotify(CLIENT_NOTIFI_ID.TostVideo, first), first);
+        hub.RegisterNotify(CLIENT_NOTIFI_ID.TostVideo, Two, second);
+        hub.SendNotification(CLIENT_NOTIFI_ID.TostVideo);
         Assert.Equal(new[] { "two" }, heard);
     }
 

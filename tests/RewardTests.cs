@@ -29,7 +29,7 @@ public class RewardTests
     }
 
     [Fact]
-    public void PlainCollectsPayAndFlyRedPacketsEveryThirdAlsoPlaysAVideoAndASixStreakAddsTenPercent()
+    public void PlainCollectsPayAndFlyRedPacketsEveryThirdPaysDoubleAfterAVideoAndASixStreakAddsTenPercent()
     {
         var output = Checked(GameRun.Play(Enter + Right(1) + @"
             click WinWnd/m_root/m_btnGoNext
@@ -46,10 +46,12 @@ public class RewardTests
         Assert.Contains("FlyIconContainer\n          FlyIcon(Clone) [Image redPacket", screens[0]);
         Assert.Single(Regex.Matches(output, @"\[Android\] showRewardVideo\("));
         Assert.Equal(5, Regex.Matches(output, @"\[Audio\] play once gold").Count);
+        Assert.Equal(5, Regex.Matches(output, "^客户端请求：URL地址：.*/userAccount/changeAmount", RegexOptions.Multiline).Count);
+        Assert.Contains("\"changeAmount\":6000,", output);
         Assert.Equal("获得翻倍奖励+0.30智力", TextOf(screens[1], "m_txtTost"));
         Assert.Equal("+0.20智力", TextOf(screens[2], "m_txtReward"));
         Assert.Equal("连对x6加成10%(0.02智力)", TextOf(screens[2], "m_txtDouble"));
-        Assert.Equal("领取3-5倍奖励", TextOf(screens[2], "m_txtDoubleGet"));
+        Assert.Equal("领取双倍奖励", TextOf(screens[2], "m_txtDoubleGet"));
     }
 
     [Fact]
