@@ -1,7 +1,7 @@
 /*
  * Loads the player profile from player.dt in persistent data, or creates one keyed by the device
- * identifier. It stamps the login time, marks FirstLoginDate when the day of year differs from the
- * stored one, and saves again. Pause and quit record the logout time and save the profile.
+ * identifier. It stamps the login time, marks FirstLoginDate when the day of year or the year of the
+ * last login differs from the stored one, and saves again. Pause and quit record the logout time and save the profile.
  */
 using UnityEngine;
 using System;
