@@ -39,7 +39,7 @@ public class Game : MonoSingleton<Game>
         // Kept across scene loads, so the managers it holds persist too.
         DontDestroyOnLoad(gameObject);
         Debug.Log("开始游戏初始化");
-        Application.targetFrameRate = 60;
+        Application.targetFrameRate = Const.NORMAL_FRAMERATE;
         // Keeps the screen on during play.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         bundleManager = BundleManager.Instance;

@@ -42,7 +42,7 @@ public class UI_LuckTimeCtrl : MonoBehaviour
             lTime = MonoSingleton<UserManager>.Instance.Owner.uSubject.LuckdrawTimer - Util.NowUnixTime();
             txtTitle.text = string.Format("本次抽奖机会即将失效，剩余<color=red>{0}</color>", StaticFunction.Instance.GetRemainTimeString2(lTime));
             // Bar assumes a 600-second window, the same length set when a chance is renewed.
-            imgBar.fillAmount = ((1.0f) * lTime) / (600);
+            imgBar.fillAmount = ((1.0f) * lTime) / Const.Var_LuckdrawTime;
             if (lTime <= 0)
             {
                 // Steps the index forward, capped at the gear index so it never passes the highest
@@ -52,7 +52,7 @@ public class UI_LuckTimeCtrl : MonoBehaviour
                 // itself and the loop ends.
                 if(MonoSingleton<UserManager>.Instance.Owner.uSubject.LuckdrawGearIndex > MonoSingleton<UserManager>.Instance.Owner.uSubject.LuckdrawGetIndex)
                 {
-                    MonoSingleton<UserManager>.Instance.Owner.uSubject.LuckdrawTimer = Util.NowUnixTime() + 600;
+                    MonoSingleton<UserManager>.Instance.Owner.uSubject.LuckdrawTimer = Util.NowUnixTime() + Const.Var_LuckdrawTime;
                     MonoSingleton<UserManager>.Instance.MaybeChanged();
                 }
                 else

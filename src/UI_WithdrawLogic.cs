@@ -507,7 +507,7 @@ public class UI_WithdrawLogic : UI_Withdraw
         else if (UserManager.Instance.Owner.uSubject.LuckdrawGearIndex >
                  UserManager.Instance.Owner.uSubject.LuckdrawGetIndex)
         {
-            UserManager.Instance.Owner.uSubject.LuckdrawTimer = Util.NowUnixTime() + 600;
+            UserManager.Instance.Owner.uSubject.LuckdrawTimer = Util.NowUnixTime() + Const.Var_LuckdrawTime;
             UserManager.Instance.MaybeChanged();
             UIHelper.SetActive(true, m_LuckTime);
         }
