@@ -74,19 +74,16 @@ public class BundleManager : MonoSingleton<BundleManager>
     {
         GameObject go = loadedAssetBundles[bundleName].LoadAsset<GameObject>(objName);
         // Each call returns a new copy; the loaded prefab itself is not returned.
-        GameObject ret = GameObject.Instantiate(go);
-        return ret;
+        return GameObject.Instantiate(go);
     }
 
     public Object LoadBundle(string bundleName, string objName)
     {
-        Object ret = loadedAssetBundles[bundleName].LoadAsset<Object>(objName);
-        return ret;
+        return loadedAssetBundles[bundleName].LoadAsset<Object>(objName);
     }
 
     public AudioClip LoadAudioClip(string bundleName, string objName)
     {
-        AudioClip ret = loadedAssetBundles[bundleName].LoadAsset<AudioClip>(objName);
-        return ret;
+        return loadedAssetBundles[bundleName].LoadAsset<AudioClip>(objName);
     }
 }

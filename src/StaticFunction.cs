@@ -165,8 +165,7 @@ public class StaticFunction
     {
         DateTime startTime =
             TimeZoneInfo.ConvertTime(new System.DateTime(1970, 1, 1, 0, 0, 0, 0), TimeZoneInfo.Local);
-        long t = (time.Ticks - startTime.Ticks) / 10000; //除10000调整为13位      
-        return t;
+        return (time.Ticks - startTime.Ticks) / 10000; //除10000调整为13位
     }
 
     public DateTime ConvertLongToDateTime(long timeStamp)

@@ -168,7 +168,7 @@ public class UAndAManager : MonoBehaviour
                             // Sends the remaining amount scaled down by 10000 and rounded to 2
                             // places, e.g. redPacketNum 2500000 sends 50.0; unlike the other
                             // branches this argument is a number, not a string.
-                            currentActivity.CallStatic("showRewardVideo", 3, (System.Math.Round((float)(3000000 - PlayerInfo.Instance.redPacketNum) / 10000f,2)), scene);
+                            currentActivity.CallStatic("showRewardVideo", 3, (System.Math.Round((3000000 - PlayerInfo.Instance.redPacketNum) / 10000f,2)), scene);
                         }
                         else
                         {

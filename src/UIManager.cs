@@ -141,7 +141,7 @@ public sealed class UIManager : MonoSingleton<UIManager>
 
             if (isExist)
             {
-                (go.transform as RectTransform).SetAsLastSibling();
+                go.transform.SetAsLastSibling();
                 go.GetComponent<UIBase>().Show();
             }
             else

@@ -57,7 +57,6 @@ public class UI_SubjectLogic : UI_Subject
     {
         Invoke("setMsg",2);
 
-        var first_startAnswer = PlayerPrefs.GetInt("Prefs_First_StartAnswer", 1);
         UIHelper.SetActive(false, m_fly);
     }
 

@@ -458,13 +458,13 @@ public class Util
             // Fits the sprite's pixel rect by its longer side. A 100x200 sprite with destHeight 80
             // gets width 80 / 2 = 40. A square sprite takes the else branch and becomes destWidth
             // on both sides.
-            float ration = (float)Icon.sprite.rect.height / (float)Icon.sprite.rect.width;//等比  
+            float ration = Icon.sprite.rect.height / Icon.sprite.rect.width;//等比  
             float width = destHeight / ration;
             Icon.GetComponent<RectTransform>().sizeDelta = new Vector2(width, destHeight);
         }
         else
         {
-            float ration = (float)Icon.sprite.rect.width / (float)Icon.sprite.rect.height;//等比  
+            float ration = Icon.sprite.rect.width / Icon.sprite.rect.height;//等比  
             float height = destWidth / ration;
             Icon.GetComponent<RectTransform>().sizeDelta = new Vector2(destWidth, height);
         }
@@ -562,11 +562,9 @@ public class Util
     /// <returns></returns>
     public static string GetPConfigByKey(string key)
     {
-        string result;
         // Single throws unless exactly one config row has this key, so a missing or duplicated key
         // raises an exception rather than returning null.
-        result = Singleton<TableManager>.Instance.GetPConfigData().Where(p => p.key.Equals(key)).Single().value;
-        return result;
+        return Singleton<TableManager>.Instance.GetPConfigData().Where(p => p.key.Equals(key)).Single().value;
     }
 
     /// <summary>
