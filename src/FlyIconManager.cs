@@ -75,7 +75,7 @@ using UnityEngine.UI;
 
                 // Each icon waits 0.05 s times its index, so 10 icons start over 0.45 s; zero or
                 // negative iconNum launches nothing.
-                StartCoroutine(Caculator(0.05f * i, iconSprite, iconSize, startPosition, endPosition, duration, ran, isRotating));
+                StartCoroutine(FlySingleIconAfter(0.05f * i, iconSprite, iconSize, startPosition, endPosition, duration, ran, isRotating));
             }
         }
 
@@ -83,7 +83,7 @@ using UnityEngine.UI;
         /// Waits the stagger delay, then flies one icon; the coroutine stops if this component is
         /// disabled or destroyed.
         /// </summary>
-        private IEnumerator Caculator(float time, Sprite iconSprite, Vector2 iconSize, Vector2 startPosition, Vector2 endPosition, float duration, float ran, bool isRotating = true)
+        private IEnumerator FlySingleIconAfter(float time, Sprite iconSprite, Vector2 iconSize, Vector2 startPosition, Vector2 endPosition, float duration, float ran, bool isRotating = true)
         {
             yield return new WaitForSeconds(time);
             FlySingleIcon(iconSprite, iconSize, startPosition, endPosition, duration, ran, isRotating);

@@ -284,11 +284,11 @@ public class UAndAManager : MonoBehaviour
             return;
         }
         setBiLog2("ad_inventory", "nativeint", "ad_type");
-        bool isFull = isInterstitialReady();
+        bool isReady = isInterstitialReady();
         interstitialCallBack = fun;
         // Nothing happens when no interstitial is ready, and the stored callback stays pending
         // until the next show.
-        if (isFull)
+        if (isReady)
         {
             isPause = false;
             UnityToAndroid("showInterstitial");

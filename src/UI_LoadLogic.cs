@@ -82,7 +82,7 @@ public class UI_LoadLogic : UI_Load
     /// Moves the bar toward the async load's real progress by one percent per frame, and holds
     /// scene activation until the bar reaches 100.
     /// </summary>
-    IEnumerator StartLoading_4(int scene)
+    IEnumerator StartLoading(int scene)
     {
         int displayProgress = 0;
         int toProgress = 0;

@@ -172,11 +172,11 @@ public class UI_SetupLogic : UI_Setup
         PlayerPrefs.Save();
 
         // A timestamp is appended so each reset writes a distinct value.
-        string num = "test" + Util.NowUnixTime();
+        string deviceId = "test" + Util.NowUnixTime();
 
         // This is written after DeleteAll, so the new value is the only preference that survives
         // the reset.
-        PlayerPrefs.SetString("restaurant_divceID", num);
+        PlayerPrefs.SetString("restaurant_divceID", deviceId);
         Application.Quit ();
 
 

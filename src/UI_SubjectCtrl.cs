@@ -137,14 +137,14 @@ public class UI_SubjectCtrl : MonoBehaviour
             UIHelper.SetActive(true,btnFly.transform.Find("Close"));
         }
         // Starts a new slide-in on each call; answers are blocked until it ends.
-        StartCoroutine(Caculator());
+        StartCoroutine(SlideInButtons());
     }
 
     /// <summary>
     /// Keeps the state at eStart until the right button's tween completes, which blocks answer taps
     /// during the animation.
     /// </summary>
-    IEnumerator Caculator()
+    IEnumerator SlideInButtons()
     {
         eSubjectState = SubjectState.eStart;
         // Fill-word questions place the buttons apart at -150 and 150; other types stack both at x

@@ -65,15 +65,15 @@ public class UI_WithDrawLogLogic : UI_WithDrawLog
             }
             // The template is cloned, so it can stay inactive; its position and scale are reset
             // because SetParent keeps world values by default.
-            var _parent = Instantiate<Transform>(m_item.transform);
-            _parent.transform.SetParent(m_Content.transform);
-            _parent.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-            _parent.transform.localScale = new Vector3(1f, 1f, 1f);
-            _parent.gameObject.SetActive(true);
-            _parent.GetChildByName("txtTime").GetComponent<Text>().text = item["createTime"].ToString();
-            _parent.GetChildByName("txtTitle").GetComponent<Text>().text = (item["totalAmount"] + "智力提现").ToString();
+            var row = Instantiate<Transform>(m_item.transform);
+            row.transform.SetParent(m_Content.transform);
+            row.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+            row.transform.localScale = new Vector3(1f, 1f, 1f);
+            row.gameObject.SetActive(true);
+            row.GetChildByName("txtTime").GetComponent<Text>().text = item["createTime"].ToString();
+            row.GetChildByName("txtTitle").GetComponent<Text>().text = (item["totalAmount"] + "智力提现").ToString();
             // Every listed row shows the same processed status regardless of its payState.
-            _parent.GetChildByName("txtContent").GetComponent<Text>().text = string.Format("已处理");
+            row.GetChildByName("txtContent").GetComponent<Text>().text = string.Format("已处理");
 
         }
     }

@@ -159,7 +159,7 @@ public class UI_WithdrawLogic : UI_Withdraw
 
         for (int i = 0; i < PlayerInfo.Instance.WithList.Count; i++)
         {
-            int _td = PlayerInfo.Instance.WithList[i];
+            int choose = PlayerInfo.Instance.WithList[i];
 
             // Each clone of the template is parented under m_RedContent, with position and scale
             // reset, and then activated.
@@ -172,9 +172,9 @@ public class UI_WithdrawLogic : UI_Withdraw
             UI_WithdrawItemCtrl uiWithdrawItem = item.GetComponent<UI_WithdrawItemCtrl>();
             // The required amount is read by the tier number as a string key, so every WithList
             // entry must have a key in user_withdraw_value.
-            uiWithdrawItem.Init(this, (int) user_withdraw_value[_td.ToString()], _td);
+            uiWithdrawItem.Init(this, (int) user_withdraw_value[choose.ToString()], choose);
 
-            WithdrawItemDic[_td] = uiWithdrawItem;
+            WithdrawItemDic[choose] = uiWithdrawItem;
         }
 
         ///默认选择
@@ -299,7 +299,7 @@ public class UI_WithdrawLogic : UI_Withdraw
 
         //判断是否可以提
 
-        float gradeId = TableManager.Instance.GetPSubjectByKey(UserManager.Instance.Owner.uSubject.Id).grade;
+        float grade = TableManager.Instance.GetPSubjectByKey(UserManager.Instance.Owner.uSubject.Id).grade;
         int maxWinCount = UserManager.Instance.Owner.uSubject.MaxWinCount;
 
         if (CheckLog(choose))
@@ -320,14 +320,14 @@ public class UI_WithdrawLogic : UI_Withdraw
                 m_barWith.fillAmount = redMoney * 1.0f / fmoney;
                 m_txtWithNum.text = Math.Round(((redMoney * 1.0f / fmoney) * 100.0f), 2) + "%";
             }
-            else if (user_withdraw_grade[chooseStr] && gradeId < (float) user_withdraw_grade[chooseStr])
+            else if (user_withdraw_grade[chooseStr] && grade < (float) user_withdraw_grade[chooseStr])
             {
                 // Example: grade 3 against a required 5 gives a fill of 0.6 and 60%.
                 isWithdraw = false;
-                strHint = "需要等级达到" +user_withdraw_grade[chooseStr].Value.ToString() + "级，当前只有" + gradeId + "级";
+                strHint = "需要等级达到" +user_withdraw_grade[chooseStr].Value.ToString() + "级，当前只有" + grade + "级";
                 m_txtWithContent.text = strHint;
-                m_barWith.fillAmount = gradeId / (float) user_withdraw_grade[chooseStr];
-                m_txtWithNum.text = Math.Round(((gradeId / (float) user_withdraw_grade[chooseStr]) * 100.0f), 2) + "%";
+                m_barWith.fillAmount = grade / (float) user_withdraw_grade[chooseStr];
+                m_txtWithNum.text = Math.Round(((grade / (float) user_withdraw_grade[chooseStr]) * 100.0f), 2) + "%";
             }
             else if (user_withdraw_level[chooseStr] && maxWinCount < (int) user_withdraw_level[chooseStr])
             {

@@ -384,8 +384,8 @@ public class Util
     {
         // Converts to UTC, then divides the tick difference by 10,000,000 ticks per second,
         // dropping the fraction. A UTC time 90.7 seconds after BaseTime gives 90.
-        System.DateTime startTime = TimeZone.CurrentTimeZone.ToUniversalTime(dateTime);
-        return (startTime.Ticks - Util.BaseTime.Ticks) / 10000000;
+        System.DateTime utcTime = TimeZone.CurrentTimeZone.ToUniversalTime(dateTime);
+        return (utcTime.Ticks - Util.BaseTime.Ticks) / 10000000;
     }
 
 
