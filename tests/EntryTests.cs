@@ -1,4 +1,4 @@
-// Jobs 1-4 and 17: the entry gate, the agreement windows, the name check, loading and login, tips.
+// The entry gate, the agreement windows, the name check, loading and login, tips.
 using Xunit;
 using static JobSteps;
 

@@ -1,4 +1,4 @@
-// Jobs 19-22: the player profile, ads and the phone bridge, the server API and the sounds.
+// The player profile, ads and the phone bridge, the server API and the sounds.
 using System.Text.RegularExpressions;
 using Xunit;
 using static JobSteps;

@@ -1,4 +1,4 @@
-// Jobs 5, 6, 8, 9 and 18: the board, answering the four kinds of question, the fail window, the
+// The board, answering the four kinds of question, the fail window, the
 // survey and the subject page's Fly toggle.
 using System.Text.RegularExpressions;
 using Xunit;

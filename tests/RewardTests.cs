@@ -1,4 +1,4 @@
-// Jobs 7, 10, 14 and 15: the win window, tasks, the daily withdraw and the lucky draw.
+// The win window, tasks, the daily withdraw and the lucky draw.
 using System.Text.RegularExpressions;
 using Xunit;
 using static JobSteps;

@@ -1,4 +1,4 @@
-// Jobs 11, 12, 13 and 16: the "my" page's withdraw, WeChat login, the withdraw log and setup.
+// The "my" page's withdraw, WeChat login, the withdraw log and setup.
 using Xunit;
 using static JobSteps;
 
